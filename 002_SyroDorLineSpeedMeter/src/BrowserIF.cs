@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+
+using SyroDor.LineSpeedMeter.Store;
+using System.Diagnostics;
+
+namespace SyroDor.LineSpeedMeter
+{
+    /// <summary>
+    /// This class is meant for communicating with the platform API's for launching a browser.
+    /// </summary>
+    class BrowserIF
+    {
+        /// <summary>
+        /// Opens the URI in the browser file stored in DiskStore, or in the system default handler
+        /// when none is stored.
+        /// </summary>
+        internal static void LaunchBrowser(Uri uri)
+        {
+            string userProvidedBrowserFile = DiskStore.Instance.UserProvidedBrowserFile;
+            if (String.IsNullOrEmpty(userProvidedBrowserFile))
+            {
+                Process.Start(uri.ToString());
+            }
+            else
+            {
+                Process p = new Process();
+                // The executable is started by file name with its folder as working directory, so
+                // the path is split into name and directory.
+                p.StartInfo.FileName = Path.GetFileName(userProvidedBrowserFile);
+                p.StartInfo.WorkingDirectory = Path.GetDirectoryName(userProvidedBrowserFile);
+                p.StartInfo.Arguments = uri.ToString();
+                p.StartInfo.CreateNoWindow = false;
+                p.Start();
+            }
+        }
+    }
+}

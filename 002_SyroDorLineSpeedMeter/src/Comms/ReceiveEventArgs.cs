@@ -1,0 +1,47 @@
+using System;
+
+namespace SyroDor.LineSpeedMeter.Comms
+{
+	[Serializable]
+	public class ReceiveEventArgs : CommsEventEventArgs
+	{
+		int bytesReceived;
+		int totalBytesReceived;
+
+		public ReceiveEventArgs()
+		{
+		}
+
+		/// <summary>
+		/// The period argument is the time index in ticks; bytesReceived is this read and
+		/// totalBytesReceived the running sum.
+		/// </summary>
+		public ReceiveEventArgs(CommsEventType type, long period, int eventNumber, int bytesReceived, int totalBytesReceived) : base(type, period, eventNumber)
+		{
+			this.bytesReceived = bytesReceived;
+			this.totalBytesReceived = totalBytesReceived;
+		}
+
+		public int BytesReceived
+		{
+			get { return bytesReceived; }
+			set { bytesReceived = value; }
+		}
+
+		public int TotalBytesReceived
+		{
+			get { return totalBytesReceived; }
+			set { totalBytesReceived = value; }
+		}
+
+		public override string ToString()
+		{
+			return base.ToString() + bytesReceived + " bytes received, " + totalBytesReceived + " total bytes received";
+		}
+
+		public override string ToString(bool includeTicks)
+		{
+			return base.ToString(includeTicks) + bytesReceived + " bytes received, " + totalBytesReceived + " total bytes received";
+		}
+	}
+}
