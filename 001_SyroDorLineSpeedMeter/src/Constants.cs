@@ -5,9 +5,8 @@ namespace SyroDor.LineSpeedMeter
     /// <summary>
     /// Important globals
     /// </summary>
-    static class Constants
+    static partial class Constants
     {
-        internal const string StoreRootDirectory = @"syroDor";
         internal static readonly string DetailedResultsSubDirectory = Path.Combine(@"LineSpeedMeter", @"Results");
         /// <summary>
         /// This is a format pattern. string.Format fills {0}, so 7 gives "Results 7.dat".

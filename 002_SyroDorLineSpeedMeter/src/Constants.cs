@@ -4,7 +4,7 @@ using SyroDor.LineSpeedMeter.Store;
 
 namespace SyroDor.LineSpeedMeter
 {
-	internal static class Constants
+	internal static partial class Constants
 	{
 
 

@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using System.Xml.Serialization;
 
 using SyroDor.LineSpeedMeter.Comms;
-using SyroDor.LineSpeedMeter.Compression;
 using SyroDor.LineSpeedMeter.LsmServer;
 using SyroDor.LineSpeedMeter.Store;
 

@@ -384,7 +384,7 @@ namespace SyroDor.LineSpeedMeter.Comms {
 				successful = true;
 			
 			} catch(System.Exception e) {
-				ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.OtherError, stopWatch.ElapsedTicks, ++eventNumber, e);
+				ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.ErrorUnknown, stopWatch.ElapsedTicks, ++eventNumber, e);
 				commsEventCollection.Add(errorEvent);
 				OnError(this, errorEvent);
 				successful = false;
@@ -412,7 +412,7 @@ namespace SyroDor.LineSpeedMeter.Comms {
 		/// callbacks end in error or in the disposed path, which releases the waiting thread.
 		/// </summary>
 		public void CancelTest() {
-			ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.UserCancelled, stopWatch.ElapsedTicks, ++eventNumber, null);
+			ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.TerminatedByUser, stopWatch.ElapsedTicks, ++eventNumber, null);
 			commsEventCollection.Add(errorEvent);
 			OnError(this, errorEvent);
 				
@@ -434,11 +434,11 @@ namespace SyroDor.LineSpeedMeter.Comms {
 			
 			try {
 
-				SendEventArgs asynchronousSendEvent = new SendEventArgs(CommsEventType.SendDataPending, stopWatch.ElapsedTicks, ++eventNumber, 0, sendBytes.Length);
+				SendEventArgs asynchronousSendEvent = new SendEventArgs(CommsEventType.SendStarted, stopWatch.ElapsedTicks, ++eventNumber, 0, sendBytes.Length);
 				commsEventCollection.Add(asynchronousSendEvent);
 
 				if (!OnSend(this, asynchronousSendEvent)) {
-					ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.UserTerminated, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Downloading terminated by code after send event"));
+					ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.TerminatedByCode, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Downloading terminated by code after send event"));
 					commsEventCollection.Add(errorEvent);
 					OnError(this, errorEvent);
 					return false;
@@ -484,7 +484,7 @@ namespace SyroDor.LineSpeedMeter.Comms {
 					} catch {
 					}
 
-					ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.TimeOutOnSend, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Time out occurred while sending request"));
+					ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.ErrorTimedOutSending, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Time out occurred while sending request"));
 					commsEventCollection.Add(errorEvent);
 					OnError(this, errorEvent);
 					sendReturnResult = false;
@@ -493,7 +493,7 @@ namespace SyroDor.LineSpeedMeter.Comms {
 				return sendReturnResult;
 						
 			} catch (System.Exception e) {
-				ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.OtherOnSendError, stopWatch.ElapsedTicks, ++eventNumber, e);
+				ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.ErrorSending, stopWatch.ElapsedTicks, ++eventNumber, e);
 				commsEventCollection.Add(errorEvent);
 				OnError(this, errorEvent);
 				return false;
@@ -517,11 +517,11 @@ namespace SyroDor.LineSpeedMeter.Comms {
 					totalAmountOfDataSent += amountOfDataSent;
 				}
 						
-				SendEventArgs asynchronousSendEvent = new SendEventArgs(CommsEventType.AsynchronousSent, stopWatch.ElapsedTicks, ++eventNumber, totalAmountOfDataSent, sendBytes.Length);
+				SendEventArgs asynchronousSendEvent = new SendEventArgs(CommsEventType.SendProgress, stopWatch.ElapsedTicks, ++eventNumber, totalAmountOfDataSent, sendBytes.Length);
 				commsEventCollection.Add(asynchronousSendEvent);
 
 				if (!OnSend(this, asynchronousSendEvent)) {
-					ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.UserTerminated, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Downloading terminated by code after send event"));
+					ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.TerminatedByCode, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Downloading terminated by code after send event"));
 					commsEventCollection.Add(errorEvent);
 
 					OnError(this, errorEvent);
@@ -546,11 +546,11 @@ namespace SyroDor.LineSpeedMeter.Comms {
 					tempStream.BeginWrite(sendBytes, totalAmountOfDataSent, amountOfDataSent, new AsyncCallback(SendAsync), tempStream);
 				} else {
 
-					SendEventArgs completedSendEvent = new SendEventArgs(CommsEventType.SendDataComplete, stopWatch.ElapsedTicks, ++eventNumber, totalAmountOfDataSent, sendBytes.Length);
+					SendEventArgs completedSendEvent = new SendEventArgs(CommsEventType.SendCompleted, stopWatch.ElapsedTicks, ++eventNumber, totalAmountOfDataSent, sendBytes.Length);
 					commsEventCollection.Add(completedSendEvent);
 
 					if (!OnSend(this, completedSendEvent)) {
-						ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.UserTerminated, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Downloading terminated by code after send event"));
+						ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.TerminatedByCode, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Downloading terminated by code after send event"));
 						commsEventCollection.Add(errorEvent);
 
 						OnError(this, errorEvent);
@@ -567,7 +567,7 @@ namespace SyroDor.LineSpeedMeter.Comms {
 
 			} catch (Exception e) {
 				try  {
-					ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.OtherOnSendError, stopWatch.ElapsedTicks, ++eventNumber, e);
+					ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.ErrorSending, stopWatch.ElapsedTicks, ++eventNumber, e);
 					commsEventCollection.Add(errorEvent);
 					OnError(this, errorEvent);
 
@@ -586,11 +586,11 @@ namespace SyroDor.LineSpeedMeter.Comms {
 
 				receiveBytes = new byte[tcpClient.ReceiveBufferSize];
 
-				ReceiveEventArgs asynchronousReceiveDataPendingEvent = new ReceiveEventArgs(CommsEventType.ReceiveDataPending, stopWatch.ElapsedTicks, ++eventNumber, 0, 0);
+				ReceiveEventArgs asynchronousReceiveDataPendingEvent = new ReceiveEventArgs(CommsEventType.ReceiveStarted, stopWatch.ElapsedTicks, ++eventNumber, 0, 0);
 				commsEventCollection.Add(asynchronousReceiveDataPendingEvent);
 
 				if (!OnReceive(this, asynchronousReceiveDataPendingEvent, null)) {
-					ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.UserTerminated, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Downloading terminated by code after receive event"));
+					ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.TerminatedByCode, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Downloading terminated by code after receive event"));
 					commsEventCollection.Add(errorEvent);
 
 					OnError(this, errorEvent);
@@ -629,7 +629,7 @@ namespace SyroDor.LineSpeedMeter.Comms {
 					} catch {
 					}
 
-					ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.TimeOutOnReceive, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Time out occurred while receiving request"));
+					ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.ErrorTimedOutReceiving, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Time out occurred while receiving request"));
 					commsEventCollection.Add(errorEvent);
 					OnError(this, errorEvent);
 					readReturnResult = false;
@@ -638,7 +638,7 @@ namespace SyroDor.LineSpeedMeter.Comms {
 				return readReturnResult;
 						
 			} catch (System.Exception e) {
-				ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.OtherOnReceiveError, stopWatch.ElapsedTicks, ++eventNumber, e);
+				ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.ErrorReceiving, stopWatch.ElapsedTicks, ++eventNumber, e);
 				commsEventCollection.Add(errorEvent);
 				OnError(this, errorEvent);
 				return false;
@@ -717,7 +717,7 @@ namespace SyroDor.LineSpeedMeter.Comms {
 							GetHttpHeaders();
 						
 							if (!OnReceiveHttpHeaders(this, headers)) {
-								ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.UserTerminated, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Download terminated by code after headers arrived."));
+								ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.TerminatedByCode, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Download terminated by code after headers arrived."));
 								commsEventCollection.Add(errorEvent);
 
 								OnError(this, errorEvent);
@@ -754,11 +754,11 @@ namespace SyroDor.LineSpeedMeter.Comms {
 						OnReceiveBody(this, tempBytes);
 					}
 
-					ReceiveEventArgs asynchronousReceive = new ReceiveEventArgs(CommsEventType.AsynchronousReceive, stopWatch.ElapsedTicks, ++eventNumber, amountOfData, totalAmountOfDataReceived);
+					ReceiveEventArgs asynchronousReceive = new ReceiveEventArgs(CommsEventType.ReceiveProgress, stopWatch.ElapsedTicks, ++eventNumber, amountOfData, totalAmountOfDataReceived);
 					commsEventCollection.Add(asynchronousReceive);
 
 					if (!OnReceive(this, asynchronousReceive, tempBytes)) {
-						ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.UserTerminated, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Downloading terminated by code after receive event"));
+						ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.TerminatedByCode, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Downloading terminated by code after receive event"));
 						commsEventCollection.Add(errorEvent);
 
 						OnError(this, errorEvent);
@@ -782,11 +782,11 @@ namespace SyroDor.LineSpeedMeter.Comms {
 					// of callbacks until a zero-byte read marks the end of the reply.
 					tempStream.BeginRead(receiveBytes, 0, tcpClient.ReceiveBufferSize, new AsyncCallback(ReadAsync), tempStream);
 				} else {
-					ReceiveEventArgs asynchronousReceiveComplete = new ReceiveEventArgs(CommsEventType.ReceiveDataComplete, stopWatch.ElapsedTicks, ++eventNumber, 0, totalAmountOfDataReceived);
+					ReceiveEventArgs asynchronousReceiveComplete = new ReceiveEventArgs(CommsEventType.ReceiveCompleted, stopWatch.ElapsedTicks, ++eventNumber, 0, totalAmountOfDataReceived);
 					commsEventCollection.Add(asynchronousReceiveComplete);
 
 					if (!OnReceive(this, asynchronousReceiveComplete, null)) {
-						ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.UserTerminated, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Downloading terminated by code after receive event"));
+						ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.TerminatedByCode, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Downloading terminated by code after receive event"));
 						commsEventCollection.Add(errorEvent);
 
 						OnError(this, errorEvent);
@@ -802,7 +802,7 @@ namespace SyroDor.LineSpeedMeter.Comms {
 				}
 			} catch (Exception e) {
 				try  {	
-					ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.OtherOnReceiveError, stopWatch.ElapsedTicks, ++eventNumber, e);
+					ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.ErrorReceiving, stopWatch.ElapsedTicks, ++eventNumber, e);
 					commsEventCollection.Add(errorEvent);
 
 					OnError(this, errorEvent);
@@ -846,11 +846,11 @@ namespace SyroDor.LineSpeedMeter.Comms {
 
 				stopWatch.Start();
 
-				ConnectionEventArgs connectEvent = new ConnectionEventArgs(CommsEventType.Connecting, stopWatch.ElapsedTicks, ++eventNumber);
+				ConnectionEventArgs connectEvent = new ConnectionEventArgs(CommsEventType.ConnectionRequested, stopWatch.ElapsedTicks, ++eventNumber);
 				commsEventCollection.Add(connectEvent);
 
 				if (!OnConnection(this, connectEvent)) {
-					ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.UserTerminated, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Downloading terminated by code after connection event"));
+					ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.TerminatedByCode, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Downloading terminated by code after connection event"));
 					commsEventCollection.Add(errorEvent);
 
 					OnError(this, errorEvent);
@@ -870,10 +870,10 @@ namespace SyroDor.LineSpeedMeter.Comms {
 					
 				// A signal can come from success or from a failed EndConnect; connectionFailed
 				// tells them apart, and the failure has already been raised as an error, so only a
-				// true timeout adds a TimeOutOnConnection event.
+				// true timeout adds an ErrorTimedOutConnecting event.
 				if (!waitForConnection.WaitOne(connectionTimeout, true) || connectionFailed) {
 					if (!connectionFailed) {
-						ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.TimeOutOnConnection, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Time out occurred while sending request"));
+						ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.ErrorTimedOutConnecting, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Time out occurred while sending request"));
 						commsEventCollection.Add(errorEvent);
 						
 						OnError(this, errorEvent);
@@ -885,18 +885,18 @@ namespace SyroDor.LineSpeedMeter.Comms {
 				stream = tcpClient.GetStream();
 					
 			} catch (Exception e) {
-				ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.OtherConnectionError, stopWatch.ElapsedTicks, ++eventNumber, e);
+				ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.ErrorConnecting, stopWatch.ElapsedTicks, ++eventNumber, e);
 				commsEventCollection.Add(errorEvent);
 
 				OnError(this, errorEvent);
 				return false;
 			}			
 
-			ConnectionEventArgs connectedEvent = new ConnectionEventArgs(CommsEventType.Connected, stopWatch.ElapsedTicks, ++eventNumber);
+			ConnectionEventArgs connectedEvent = new ConnectionEventArgs(CommsEventType.ConnectionEstablished, stopWatch.ElapsedTicks, ++eventNumber);
 			commsEventCollection.Add(connectedEvent);
 
 			if (!OnConnection(this, connectedEvent)) {
-				ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.UserTerminated, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Downloading terminated by code after connection event"));
+				ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.TerminatedByCode, stopWatch.ElapsedTicks, ++eventNumber, new InvalidOperationException("Downloading terminated by code after connection event"));
 				commsEventCollection.Add(errorEvent);
 
 				OnError(this, errorEvent);
@@ -911,7 +911,7 @@ namespace SyroDor.LineSpeedMeter.Comms {
 			try {
 				tcpClient.EndConnect(ar);
 			} catch (System.Exception e) {
-				ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.OtherConnectionError, stopWatch.ElapsedTicks, ++eventNumber, e);
+				ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.ErrorConnecting, stopWatch.ElapsedTicks, ++eventNumber, e);
 				commsEventCollection.Add(errorEvent);
 
 				OnError(this, errorEvent);
@@ -933,7 +933,7 @@ namespace SyroDor.LineSpeedMeter.Comms {
 				tcpClient.Close();
 						
 			} catch (System.Exception e) {
-				ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.OtherOnCloseError, stopWatch.ElapsedTicks, ++eventNumber, e);
+				ErrorEventArgs errorEvent = new ErrorEventArgs(CommsEventType.ErrorClosing, stopWatch.ElapsedTicks, ++eventNumber, e);
 				commsEventCollection.Add(errorEvent);
 						
 				OnError(this, errorEvent);

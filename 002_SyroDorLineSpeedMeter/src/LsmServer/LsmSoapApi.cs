@@ -103,7 +103,7 @@ namespace SyroDor.LineSpeedMeter.LsmServer {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://syroDor.com/LineSpeedMeter/WebServices/V401106/GetSpeedStatus", RequestNamespace="http://syroDor.com/LineSpeedMeter/WebServices/V401106", ResponseNamespace="http://syroDor.com/LineSpeedMeter/WebServices/V401106", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public TestingParameters GetSpeedStatus(string lineSpeedMeterId, System.Version version, SpeedResult[] downloadResult, SpeedResult[] uploadResult, SpeedResult[] parallelDownloadResult, SpeedResult[] parallelUploadResult, LatencyResult[] latencyResult, ExceptionInfo[] exceptionInfos, string[] interferingProcesses, HostInfo hostInfo, [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")] byte[] md5, bool scheduledTest) {
+        public TestingParameters GetSpeedStatus(string lineSpeedMeterId, Version version, SpeedResult[] downloadResult, SpeedResult[] uploadResult, SpeedResult[] parallelDownloadResult, SpeedResult[] parallelUploadResult, LatencyResult[] latencyResult, ExceptionInfo[] exceptionInfos, string[] interferingProcesses, HostInfo hostInfo, [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")] byte[] md5, bool scheduledTest) {
             object[] results = this.Invoke("GetSpeedStatus", new object[] {
                         lineSpeedMeterId,
                         version,
@@ -121,12 +121,12 @@ namespace SyroDor.LineSpeedMeter.LsmServer {
         }
         
         /// <remarks/>
-        public void GetSpeedStatusAsync(string lineSpeedMeterId, System.Version version, SpeedResult[] downloadResult, SpeedResult[] uploadResult, SpeedResult[] parallelDownloadResult, SpeedResult[] parallelUploadResult, LatencyResult[] latencyResult, ExceptionInfo[] exceptionInfos, string[] interferingProcesses, HostInfo hostInfo, byte[] md5, bool scheduledTest) {
+        public void GetSpeedStatusAsync(string lineSpeedMeterId, Version version, SpeedResult[] downloadResult, SpeedResult[] uploadResult, SpeedResult[] parallelDownloadResult, SpeedResult[] parallelUploadResult, LatencyResult[] latencyResult, ExceptionInfo[] exceptionInfos, string[] interferingProcesses, HostInfo hostInfo, byte[] md5, bool scheduledTest) {
             this.GetSpeedStatusAsync(lineSpeedMeterId, version, downloadResult, uploadResult, parallelDownloadResult, parallelUploadResult, latencyResult, exceptionInfos, interferingProcesses, hostInfo, md5, scheduledTest, null);
         }
         
         /// <remarks/>
-        public void GetSpeedStatusAsync(string lineSpeedMeterId, System.Version version, SpeedResult[] downloadResult, SpeedResult[] uploadResult, SpeedResult[] parallelDownloadResult, SpeedResult[] parallelUploadResult, LatencyResult[] latencyResult, ExceptionInfo[] exceptionInfos, string[] interferingProcesses, HostInfo hostInfo, byte[] md5, bool scheduledTest, object userState) {
+        public void GetSpeedStatusAsync(string lineSpeedMeterId, Version version, SpeedResult[] downloadResult, SpeedResult[] uploadResult, SpeedResult[] parallelDownloadResult, SpeedResult[] parallelUploadResult, LatencyResult[] latencyResult, ExceptionInfo[] exceptionInfos, string[] interferingProcesses, HostInfo hostInfo, byte[] md5, bool scheduledTest, object userState) {
             if ((this.GetSpeedStatusOperationCompleted == null)) {
                 this.GetSpeedStatusOperationCompleted = new System.Threading.SendOrPostCallback(this.OnGetSpeedStatusOperationCompleted);
             }
@@ -154,7 +154,7 @@ namespace SyroDor.LineSpeedMeter.LsmServer {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://syroDor.com/LineSpeedMeter/WebServices/V401106/DisableTesting", RequestNamespace="http://syroDor.com/LineSpeedMeter/WebServices/V401106", ResponseNamespace="http://syroDor.com/LineSpeedMeter/WebServices/V401106", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public bool DisableTesting(string lineSpeedMeterId, System.Version version) {
+        public bool DisableTesting(string lineSpeedMeterId, Version version) {
             object[] results = this.Invoke("DisableTesting", new object[] {
                         lineSpeedMeterId,
                         version});
@@ -162,12 +162,12 @@ namespace SyroDor.LineSpeedMeter.LsmServer {
         }
         
         /// <remarks/>
-        public void DisableTestingAsync(string lineSpeedMeterId, System.Version version) {
+        public void DisableTestingAsync(string lineSpeedMeterId, Version version) {
             this.DisableTestingAsync(lineSpeedMeterId, version, null);
         }
         
         /// <remarks/>
-        public void DisableTestingAsync(string lineSpeedMeterId, System.Version version, object userState) {
+        public void DisableTestingAsync(string lineSpeedMeterId, Version version, object userState) {
             if ((this.DisableTestingOperationCompleted == null)) {
                 this.DisableTestingOperationCompleted = new System.Threading.SendOrPostCallback(this.OnDisableTestingOperationCompleted);
             }
@@ -185,7 +185,7 @@ namespace SyroDor.LineSpeedMeter.LsmServer {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://syroDor.com/LineSpeedMeter/WebServices/V401106/ConfirmProfileConfirmation", RequestNamespace="http://syroDor.com/LineSpeedMeter/WebServices/V401106", ResponseNamespace="http://syroDor.com/LineSpeedMeter/WebServices/V401106", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public bool ConfirmProfileConfirmation(string lineSpeedMeterId, System.Version version, long timeToNextProfileConfirmationMSecs) {
+        public bool ConfirmProfileConfirmation(string lineSpeedMeterId, Version version, long timeToNextProfileConfirmationMSecs) {
             object[] results = this.Invoke("ConfirmProfileConfirmation", new object[] {
                         lineSpeedMeterId,
                         version,
@@ -194,12 +194,12 @@ namespace SyroDor.LineSpeedMeter.LsmServer {
         }
         
         /// <remarks/>
-        public void ConfirmProfileConfirmationAsync(string lineSpeedMeterId, System.Version version, long timeToNextProfileConfirmationMSecs) {
+        public void ConfirmProfileConfirmationAsync(string lineSpeedMeterId, Version version, long timeToNextProfileConfirmationMSecs) {
             this.ConfirmProfileConfirmationAsync(lineSpeedMeterId, version, timeToNextProfileConfirmationMSecs, null);
         }
         
         /// <remarks/>
-        public void ConfirmProfileConfirmationAsync(string lineSpeedMeterId, System.Version version, long timeToNextProfileConfirmationMSecs, object userState) {
+        public void ConfirmProfileConfirmationAsync(string lineSpeedMeterId, Version version, long timeToNextProfileConfirmationMSecs, object userState) {
             if ((this.ConfirmProfileConfirmationOperationCompleted == null)) {
                 this.ConfirmProfileConfirmationOperationCompleted = new System.Threading.SendOrPostCallback(this.OnConfirmProfileConfirmationOperationCompleted);
             }
@@ -218,7 +218,7 @@ namespace SyroDor.LineSpeedMeter.LsmServer {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://syroDor.com/LineSpeedMeter/WebServices/V401106/DelayGettingNewVersion", RequestNamespace="http://syroDor.com/LineSpeedMeter/WebServices/V401106", ResponseNamespace="http://syroDor.com/LineSpeedMeter/WebServices/V401106", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public bool DelayGettingNewVersion(string lineSpeedMeterId, System.Version version, long timeToNextReminderMSecs) {
+        public bool DelayGettingNewVersion(string lineSpeedMeterId, Version version, long timeToNextReminderMSecs) {
             object[] results = this.Invoke("DelayGettingNewVersion", new object[] {
                         lineSpeedMeterId,
                         version,
@@ -227,12 +227,12 @@ namespace SyroDor.LineSpeedMeter.LsmServer {
         }
         
         /// <remarks/>
-        public void DelayGettingNewVersionAsync(string lineSpeedMeterId, System.Version version, long timeToNextReminderMSecs) {
+        public void DelayGettingNewVersionAsync(string lineSpeedMeterId, Version version, long timeToNextReminderMSecs) {
             this.DelayGettingNewVersionAsync(lineSpeedMeterId, version, timeToNextReminderMSecs, null);
         }
         
         /// <remarks/>
-        public void DelayGettingNewVersionAsync(string lineSpeedMeterId, System.Version version, long timeToNextReminderMSecs, object userState) {
+        public void DelayGettingNewVersionAsync(string lineSpeedMeterId, Version version, long timeToNextReminderMSecs, object userState) {
             if ((this.DelayGettingNewVersionOperationCompleted == null)) {
                 this.DelayGettingNewVersionOperationCompleted = new System.Threading.SendOrPostCallback(this.OnDelayGettingNewVersionOperationCompleted);
             }
@@ -252,7 +252,7 @@ namespace SyroDor.LineSpeedMeter.LsmServer {
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://syroDor.com/LineSpeedMeter/WebServices/V401106/ConfirmationPeriodicConnecti" +
             "onProfile", RequestNamespace="http://syroDor.com/LineSpeedMeter/WebServices/V401106", ResponseNamespace="http://syroDor.com/LineSpeedMeter/WebServices/V401106", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public bool ConfirmationPeriodicConnectionProfile(string lineSpeedMeterId, System.Version version, long timeToNextReminderMSecs) {
+        public bool ConfirmationPeriodicConnectionProfile(string lineSpeedMeterId, Version version, long timeToNextReminderMSecs) {
             object[] results = this.Invoke("ConfirmationPeriodicConnectionProfile", new object[] {
                         lineSpeedMeterId,
                         version,
@@ -261,12 +261,12 @@ namespace SyroDor.LineSpeedMeter.LsmServer {
         }
         
         /// <remarks/>
-        public void ConfirmationPeriodicConnectionProfileAsync(string lineSpeedMeterId, System.Version version, long timeToNextReminderMSecs) {
+        public void ConfirmationPeriodicConnectionProfileAsync(string lineSpeedMeterId, Version version, long timeToNextReminderMSecs) {
             this.ConfirmationPeriodicConnectionProfileAsync(lineSpeedMeterId, version, timeToNextReminderMSecs, null);
         }
         
         /// <remarks/>
-        public void ConfirmationPeriodicConnectionProfileAsync(string lineSpeedMeterId, System.Version version, long timeToNextReminderMSecs, object userState) {
+        public void ConfirmationPeriodicConnectionProfileAsync(string lineSpeedMeterId, Version version, long timeToNextReminderMSecs, object userState) {
             if ((this.ConfirmationPeriodicConnectionProfileOperationCompleted == null)) {
                 this.ConfirmationPeriodicConnectionProfileOperationCompleted = new System.Threading.SendOrPostCallback(this.OnConfirmationPeriodicConnectionProfileOperationCompleted);
             }
@@ -285,7 +285,7 @@ namespace SyroDor.LineSpeedMeter.LsmServer {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://syroDor.com/LineSpeedMeter/WebServices/V401106/GetDnsStatus", RequestNamespace="http://syroDor.com/LineSpeedMeter/WebServices/V401106", ResponseNamespace="http://syroDor.com/LineSpeedMeter/WebServices/V401106", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public DnsStatus GetDnsStatus(string lineSpeedMeterId, System.Version version, DnsResult[] dnsResult, HostInfo hostInfo) {
+        public DnsStatus GetDnsStatus(string lineSpeedMeterId, Version version, DnsResult[] dnsResult, HostInfo hostInfo) {
             object[] results = this.Invoke("GetDnsStatus", new object[] {
                         lineSpeedMeterId,
                         version,
@@ -295,12 +295,12 @@ namespace SyroDor.LineSpeedMeter.LsmServer {
         }
         
         /// <remarks/>
-        public void GetDnsStatusAsync(string lineSpeedMeterId, System.Version version, DnsResult[] dnsResult, HostInfo hostInfo) {
+        public void GetDnsStatusAsync(string lineSpeedMeterId, Version version, DnsResult[] dnsResult, HostInfo hostInfo) {
             this.GetDnsStatusAsync(lineSpeedMeterId, version, dnsResult, hostInfo, null);
         }
         
         /// <remarks/>
-        public void GetDnsStatusAsync(string lineSpeedMeterId, System.Version version, DnsResult[] dnsResult, HostInfo hostInfo, object userState) {
+        public void GetDnsStatusAsync(string lineSpeedMeterId, Version version, DnsResult[] dnsResult, HostInfo hostInfo, object userState) {
             if ((this.GetDnsStatusOperationCompleted == null)) {
                 this.GetDnsStatusOperationCompleted = new System.Threading.SendOrPostCallback(this.OnGetDnsStatusOperationCompleted);
             }
@@ -320,7 +320,7 @@ namespace SyroDor.LineSpeedMeter.LsmServer {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://syroDor.com/LineSpeedMeter/WebServices/V401106/GetPerceptionStatus", RequestNamespace="http://syroDor.com/LineSpeedMeter/WebServices/V401106", ResponseNamespace="http://syroDor.com/LineSpeedMeter/WebServices/V401106", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public PerceptionStatus GetPerceptionStatus(string lineSpeedMeterId, System.Version version, PerceptionResult perceptionResult) {
+        public PerceptionStatus GetPerceptionStatus(string lineSpeedMeterId, Version version, PerceptionResult perceptionResult) {
             object[] results = this.Invoke("GetPerceptionStatus", new object[] {
                         lineSpeedMeterId,
                         version,
@@ -329,12 +329,12 @@ namespace SyroDor.LineSpeedMeter.LsmServer {
         }
         
         /// <remarks/>
-        public void GetPerceptionStatusAsync(string lineSpeedMeterId, System.Version version, PerceptionResult perceptionResult) {
+        public void GetPerceptionStatusAsync(string lineSpeedMeterId, Version version, PerceptionResult perceptionResult) {
             this.GetPerceptionStatusAsync(lineSpeedMeterId, version, perceptionResult, null);
         }
         
         /// <remarks/>
-        public void GetPerceptionStatusAsync(string lineSpeedMeterId, System.Version version, PerceptionResult perceptionResult, object userState) {
+        public void GetPerceptionStatusAsync(string lineSpeedMeterId, Version version, PerceptionResult perceptionResult, object userState) {
             if ((this.GetPerceptionStatusOperationCompleted == null)) {
                 this.GetPerceptionStatusOperationCompleted = new System.Threading.SendOrPostCallback(this.OnGetPerceptionStatusOperationCompleted);
             }
@@ -353,7 +353,7 @@ namespace SyroDor.LineSpeedMeter.LsmServer {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://syroDor.com/LineSpeedMeter/WebServices/V401106/AcknowledgedMessage", RequestNamespace="http://syroDor.com/LineSpeedMeter/WebServices/V401106", ResponseNamespace="http://syroDor.com/LineSpeedMeter/WebServices/V401106", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public bool AcknowledgedMessage(string lineSpeedMeterId, System.Version version, int messageId) {
+        public bool AcknowledgedMessage(string lineSpeedMeterId, Version version, int messageId) {
             object[] results = this.Invoke("AcknowledgedMessage", new object[] {
                         lineSpeedMeterId,
                         version,
@@ -362,12 +362,12 @@ namespace SyroDor.LineSpeedMeter.LsmServer {
         }
         
         /// <remarks/>
-        public void AcknowledgedMessageAsync(string lineSpeedMeterId, System.Version version, int messageId) {
+        public void AcknowledgedMessageAsync(string lineSpeedMeterId, Version version, int messageId) {
             this.AcknowledgedMessageAsync(lineSpeedMeterId, version, messageId, null);
         }
         
         /// <remarks/>
-        public void AcknowledgedMessageAsync(string lineSpeedMeterId, System.Version version, int messageId, object userState) {
+        public void AcknowledgedMessageAsync(string lineSpeedMeterId, Version version, int messageId, object userState) {
             if ((this.AcknowledgedMessageOperationCompleted == null)) {
                 this.AcknowledgedMessageOperationCompleted = new System.Threading.SendOrPostCallback(this.OnAcknowledgedMessageOperationCompleted);
             }
@@ -386,7 +386,7 @@ namespace SyroDor.LineSpeedMeter.LsmServer {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://syroDor.com/LineSpeedMeter/WebServices/V401106/SendFeedback", RequestNamespace="http://syroDor.com/LineSpeedMeter/WebServices/V401106", ResponseNamespace="http://syroDor.com/LineSpeedMeter/WebServices/V401106", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public bool SendFeedback(string lineSpeedMeterId, System.Version version, string name, string emailAddress, string message) {
+        public bool SendFeedback(string lineSpeedMeterId, Version version, string name, string emailAddress, string message) {
             object[] results = this.Invoke("SendFeedback", new object[] {
                         lineSpeedMeterId,
                         version,
@@ -397,12 +397,12 @@ namespace SyroDor.LineSpeedMeter.LsmServer {
         }
         
         /// <remarks/>
-        public void SendFeedbackAsync(string lineSpeedMeterId, System.Version version, string name, string emailAddress, string message) {
+        public void SendFeedbackAsync(string lineSpeedMeterId, Version version, string name, string emailAddress, string message) {
             this.SendFeedbackAsync(lineSpeedMeterId, version, name, emailAddress, message, null);
         }
         
         /// <remarks/>
-        public void SendFeedbackAsync(string lineSpeedMeterId, System.Version version, string name, string emailAddress, string message, object userState) {
+        public void SendFeedbackAsync(string lineSpeedMeterId, Version version, string name, string emailAddress, string message, object userState) {
             if ((this.SendFeedbackOperationCompleted == null)) {
                 this.SendFeedbackOperationCompleted = new System.Threading.SendOrPostCallback(this.OnSendFeedbackOperationCompleted);
             }
@@ -423,7 +423,7 @@ namespace SyroDor.LineSpeedMeter.LsmServer {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://syroDor.com/LineSpeedMeter/WebServices/V401106/DetailedAnalysis", RequestNamespace="http://syroDor.com/LineSpeedMeter/WebServices/V401106", ResponseNamespace="http://syroDor.com/LineSpeedMeter/WebServices/V401106", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public bool DetailedAnalysis(string lineSpeedMeterId, System.Version version, [System.Xml.Serialization.XmlArrayItemAttribute(NestingLevel=1)] [System.Xml.Serialization.XmlArrayItemAttribute("ArrayOfSpeedResult")] SpeedResult[][] downloadResult, [System.Xml.Serialization.XmlArrayItemAttribute(NestingLevel=1)] [System.Xml.Serialization.XmlArrayItemAttribute("ArrayOfSpeedResult")] SpeedResult[][] uploadResult, HostInfo hostInfo, [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")] byte[] md5) {
+        public bool DetailedAnalysis(string lineSpeedMeterId, Version version, [System.Xml.Serialization.XmlArrayItemAttribute(NestingLevel=1)] [System.Xml.Serialization.XmlArrayItemAttribute("ArrayOfSpeedResult")] SpeedResult[][] downloadResult, [System.Xml.Serialization.XmlArrayItemAttribute(NestingLevel=1)] [System.Xml.Serialization.XmlArrayItemAttribute("ArrayOfSpeedResult")] SpeedResult[][] uploadResult, HostInfo hostInfo, [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")] byte[] md5) {
             object[] results = this.Invoke("DetailedAnalysis", new object[] {
                         lineSpeedMeterId,
                         version,
@@ -435,12 +435,12 @@ namespace SyroDor.LineSpeedMeter.LsmServer {
         }
         
         /// <remarks/>
-        public void DetailedAnalysisAsync(string lineSpeedMeterId, System.Version version, SpeedResult[][] downloadResult, SpeedResult[][] uploadResult, HostInfo hostInfo, byte[] md5) {
+        public void DetailedAnalysisAsync(string lineSpeedMeterId, Version version, SpeedResult[][] downloadResult, SpeedResult[][] uploadResult, HostInfo hostInfo, byte[] md5) {
             this.DetailedAnalysisAsync(lineSpeedMeterId, version, downloadResult, uploadResult, hostInfo, md5, null);
         }
         
         /// <remarks/>
-        public void DetailedAnalysisAsync(string lineSpeedMeterId, System.Version version, SpeedResult[][] downloadResult, SpeedResult[][] uploadResult, HostInfo hostInfo, byte[] md5, object userState) {
+        public void DetailedAnalysisAsync(string lineSpeedMeterId, Version version, SpeedResult[][] downloadResult, SpeedResult[][] uploadResult, HostInfo hostInfo, byte[] md5, object userState) {
             if ((this.DetailedAnalysisOperationCompleted == null)) {
                 this.DetailedAnalysisOperationCompleted = new System.Threading.SendOrPostCallback(this.OnDetailedAnalysisOperationCompleted);
             }
