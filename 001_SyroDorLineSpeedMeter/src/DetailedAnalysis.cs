@@ -173,7 +173,7 @@ namespace SyroDor.LineSpeedMeter
                     return true;
 
                 return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(DateTime)
-                    || type == typeof(decimal) || type == typeof(TimeSpan);
+                    || type == typeof(decimal) || type == typeof(TimeSpan) || type == typeof(Guid);
             }
         }
 

@@ -5,8 +5,6 @@ using System.Text;
 using System.IO;
 using System.Reflection;
 using System.Threading;
-using SyroDor.Windows.Properties;
-using SyroDor.LSM.Template1000;
 
 namespace SyroDor.LineSpeedMeter
 {

@@ -171,16 +171,22 @@ namespace SyroDor.LineSpeedMeter
 			messages = new Messages(testingDisabled);
 			messages.VisibleChanged += new EventHandler(Control_VisibleChanged);
 			messages.SizeChanged += new EventHandler(Control_SizeChanged);
+			messages.StatusReport += new StatusReportEventHandler(StatusReport);
+			messages.StatusReportEnded += new EventHandler(StatusReportEnded);
 			this.panContainer.Controls.Add(messages);
 
 			confirmationAfterIPChange = new ConfirmationAfterIPChange(testingDisabled);
 			confirmationAfterIPChange.VisibleChanged += new EventHandler(Control_VisibleChanged);
 			confirmationAfterIPChange.SizeChanged += new EventHandler(Control_SizeChanged);
+			confirmationAfterIPChange.StatusReport += new StatusReportEventHandler(StatusReport);
+			confirmationAfterIPChange.StatusReportEnded += new EventHandler(StatusReportEnded);
 			this.panContainer.Controls.Add(confirmationAfterIPChange);
 
 			confirmationPeriodic = new ConfirmationPeriodic(testingDisabled, confirmationAfterIPChange);
 			confirmationPeriodic.VisibleChanged += new EventHandler(Control_VisibleChanged);
 			confirmationPeriodic.SizeChanged += new EventHandler(Control_SizeChanged);
+			confirmationPeriodic.StatusReport += new StatusReportEventHandler(StatusReport);
+			confirmationPeriodic.StatusReportEnded += new EventHandler(StatusReportEnded);
 			this.panContainer.Controls.Add(confirmationPeriodic);
 
 			newVersion = new NewVersion(testingDisabled);
@@ -191,6 +197,8 @@ namespace SyroDor.LineSpeedMeter
 			perceptionSurvey = new PerceptionSurvey(testingDisabled);
 			perceptionSurvey.VisibleChanged += new EventHandler(Control_VisibleChanged);
 			perceptionSurvey.SizeChanged += new EventHandler(Control_SizeChanged);
+			perceptionSurvey.StatusReport += new StatusReportEventHandler(StatusReport);
+			perceptionSurvey.StatusReportEnded += new EventHandler(StatusReportEnded);
 			this.panContainer.Controls.Add(perceptionSurvey);
 			#endregion
 
@@ -1015,7 +1023,7 @@ namespace SyroDor.LineSpeedMeter
 		#region Windows Shutdown
 
 		//Listen for windows shutdown messages
-		protected override void WndProc(ref Message m) 
+		protected override void WndProc(ref System.Windows.Forms.Message m) 
 		{ 
 			int WM_QUERYENDSESSION = 0x11;
 
@@ -1038,7 +1046,7 @@ namespace SyroDor.LineSpeedMeter
 		} 
 
 		[SecurityPermissionAttribute(SecurityAction.LinkDemand, Flags=SecurityPermissionFlag.UnmanagedCode)]  
-		public bool PreFilterMessage(ref Message m)
+		public bool PreFilterMessage(ref System.Windows.Forms.Message m)
 		{
 			// A custom window message telling the process to exit at once; it is consumed here so
 			// no form handles it as well.

@@ -1192,6 +1192,7 @@ namespace SyroDor.LineSpeedMeter
 				DiskStore.Instance.PeriodAfterStartupFirstPerceptionCheckMSecs = tp.generalParameters.periodAfterStartupPerceptionCallMSecs;
 				DiskStore.Instance.PeriodOfSubsequentDnsTestMSecs = tp.generalParameters.periodOfSubsequentDnsTestMSecs;
 				DiskStore.Instance.PeriodOfSubsequentPerceptionCheckMSecs = tp.generalParameters.periodOfSubsequentPerceptionCheckMSecs;
+				int[] previousTestTimeOfDayMSecs = DiskStore.Instance.ServerScheduledTestTimeOfDayMSecs;
 				if (tp.speedStatus.mSecsOfTestTimeDuringDay != null)
 				{
 					DiskStore.Instance.ServerScheduledTestTimeOfDayMSecs = tp.speedStatus.mSecsOfTestTimeDuringDay;
@@ -1199,6 +1200,10 @@ namespace SyroDor.LineSpeedMeter
 				else
 				{
 					DiskStore.Instance.ServerScheduledTestTimeOfDayMSecs = null;
+				}
+				if (!System.Linq.Enumerable.SequenceEqual(previousTestTimeOfDayMSecs, DiskStore.Instance.ServerScheduledTestTimeOfDayMSecs))
+				{
+					TestingEngine.Instance.OnTestingScheduleChanged(EventArgs.Empty);
 				}
 				DiskStore.Instance.SoapRetryCount = tp.generalParameters.soapRetryCount;
 				DiskStore.Instance.SoapRetryWaitPeriodMSecs = tp.generalParameters.soapRetryWaitPeriodMSec;
