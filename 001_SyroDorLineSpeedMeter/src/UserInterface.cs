@@ -200,6 +200,15 @@ namespace SyroDor.LineSpeedMeter
 			perceptionSurvey.StatusReport += new StatusReportEventHandler(StatusReport);
 			perceptionSurvey.StatusReportEnded += new EventHandler(StatusReportEnded);
 			this.panContainer.Controls.Add(perceptionSurvey);
+
+			// Mono marshals Invoke only to the thread that created a control's handle, and a
+			// hidden control has none until it is first shown. The panels and the options window
+			// get theirs here, on the UI thread, before the engine can raise events.
+			foreach (Control control in this.panContainer.Controls)
+			{
+				control.Handle.ToString();
+			}
+			options.Handle.ToString();
 			#endregion
 
 			#region wire up events

@@ -39,8 +39,9 @@ namespace LineSpeedMeter.Tests
             Parameters.generalParameters.periodAfterStartupPerceptionCallMSecs = 3600000;
             Parameters.generalParameters.periodOfSubsequentDnsTestMSecs = 3600000;
             Parameters.generalParameters.periodOfSubsequentPerceptionCheckMSecs = 3600000;
+            // Tests are enabled for the profile but none is switched on, so a test cycle is one
+            // GetSpeedStatus call.
             Parameters.speedStatus = new SpeedStatus();
-            Parameters.speedStatus.testsAreDisabled = true;
 
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();

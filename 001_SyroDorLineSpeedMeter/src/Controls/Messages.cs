@@ -73,9 +73,9 @@ namespace SyroDor.LineSpeedMeter.Controls
         }
 
         /// <summary>
-        /// Shows only the first unacknowledged message. The link shows only when MessageUri is a
-        /// well-formed absolute URI; empty or relative values hide it. With no messages pending,
-        /// the control hides itself.
+        /// Shows only the first unacknowledged message. The link shows only when MessageUri, with
+        /// the user id filled in, is a well-formed absolute URI; empty or relative values hide it.
+        /// With no messages pending, the control hides itself.
         /// </summary>
         void SetupUI()
         {
@@ -93,7 +93,7 @@ namespace SyroDor.LineSpeedMeter.Controls
                 {
                     hyperlink.Visible = false;
                 }
-                else if (Uri.IsWellFormedUriString(message.MessageUri, UriKind.Absolute))
+                else if (Uri.IsWellFormedUriString(string.Format(message.MessageUri, TestingEngine.Instance.LineSpeedMeterUserId), UriKind.Absolute))
                 {
                     hyperlink.Visible = true;
                 }

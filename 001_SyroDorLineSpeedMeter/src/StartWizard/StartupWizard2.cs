@@ -309,8 +309,8 @@ namespace SyroDor.LineSpeedMeter.StartWizard
         private void cmdBack_Click(object sender, EventArgs e)
         {
             // Back leaves TestingEngine's user id unchanged.
-            this.DialogResult = DialogResult.No;
             closeRequested = true;
+            this.DialogResult = DialogResult.No;
             Close();
         }
 
