@@ -94,10 +94,10 @@ namespace LsmServerStandIn
             }
 
             TestingParameters parameters = new TestingParameters();
-            parameters.generalParameters = GeneralParameters(user, current, reported, changed, interferingProcesses);
-            parameters.speedStatus = SpeedStatus(user);
-            parameters.messageInfo = MessageInfo(user);
-            parameters.newVersionInfo = NewVersionInfo(version, user);
+            parameters.generalParameters = General(user, current, reported, changed, interferingProcesses);
+            parameters.speedStatus = Speed(user);
+            parameters.messageInfo = Messages(user);
+            parameters.newVersionInfo = NewVersion(version, user);
 
             log.AppendFormat(CultureInfo.InvariantCulture,
                 "; answered last download {0:0.#} kbit/s, upload {1:0.#} kbit/s, latency {2:0.#} ms, tests disabled {3}, messages {4}, new version {5}, periodic confirmation {6}, confirmation after IP change {7} ({8})",
@@ -319,7 +319,7 @@ namespace LsmServerStandIn
             return average;
         }
 
-        private GeneralParameters GeneralParameters(UserState user, string current, string reported, bool changed, string[] interferingProcesses)
+        private GeneralParameters General(UserState user, string current, string reported, bool changed, string[] interferingProcesses)
         {
             GeneralParameters general = new GeneralParameters();
             general.disableManualTestButton = settings.Bool("disableManualTestButton");
@@ -352,7 +352,7 @@ namespace LsmServerStandIn
             return general;
         }
 
-        private SpeedStatus SpeedStatus(UserState user)
+        private SpeedStatus Speed(UserState user)
         {
             SpeedStatus speed = new SpeedStatus();
             speed.testsAreDisabled = user.TestsAreDisabled;
@@ -396,7 +396,7 @@ namespace LsmServerStandIn
         /// <summary>
         /// The messages of the settings (message.ID.uri, message.ID.text) not yet acknowledged.
         /// </summary>
-        private MessageInfo MessageInfo(UserState user)
+        private MessageInfo Messages(UserState user)
         {
             List<Message> messages = new List<Message>();
             foreach (string key in settings.Keys)
@@ -422,7 +422,7 @@ namespace LsmServerStandIn
         /// The newest version when the caller's is older and the user has not put it off; else
         /// null.
         /// </summary>
-        private NewVersionInfo NewVersionInfo(LsmVersion version, UserState user)
+        private NewVersionInfo NewVersion(LsmVersion version, UserState user)
         {
             string newest = settings.Text("newestVersion");
             if (newest.Length == 0 || version == null || DateTime.Now < user.NewVersionDelayedUntil)

@@ -88,6 +88,7 @@ namespace LsmServerStandIn
                 catch (Exception e)
                 {
                     Console.WriteLine(context.Request.HttpMethod + " " + context.Request.RawUrl + " failed: " + e.Message);
+                    context.Response.Abort();
                 }
             }
         }
