@@ -25,10 +25,7 @@ namespace LineSpeedMeter.Tests
 
         public SoapListener()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = FreePort();
             Url = "http://127.0.0.1:" + port + "/LsmSoapApi.asmx";
 
             Parameters.generalParameters = new GeneralParameters();
@@ -46,6 +43,15 @@ namespace LineSpeedMeter.Tests
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();
             new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        internal static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
         }
 
         void Serve()

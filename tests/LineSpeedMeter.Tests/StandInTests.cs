@@ -18,7 +18,7 @@ namespace LineSpeedMeter.Tests
         [Fact]
         public void SpeedTestThroughTheEngineReportsTheSpeedsTheStandInComputed()
         {
-            int port = EngineTests.FreePort();
+            int port = SoapListener.FreePort();
             StandIn standIn = StandIn.Start(port, StandIn.DefaultSettingsFile);
             try
             {
