@@ -25,9 +25,9 @@ namespace SyroDor.LineSpeedMeter
             else
             {
                 Process p = new Process();
-                // The executable is started by file name with its folder as working directory, so
-                // the path is split into name and directory.
-                p.StartInfo.FileName = Path.GetFileName(userProvidedBrowserFile);
+                // The executable is started by its full path, with its folder as working
+                // directory.
+                p.StartInfo.FileName = userProvidedBrowserFile;
                 p.StartInfo.WorkingDirectory = Path.GetDirectoryName(userProvidedBrowserFile);
                 p.StartInfo.Arguments = uri.ToString();
                 p.StartInfo.CreateNoWindow = false;

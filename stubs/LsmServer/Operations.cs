@@ -249,7 +249,7 @@ namespace LsmServerStandIn
         /// <summary>
         /// The speed of each result is the bytes moved from its first progress event to its
         /// completed event over the time between the two, in kbit/s (1000 bits); the answer is the
-        /// mean over the results that have both, or -1 when none has.
+        /// mean over the results that have both, rounded to whole kbit/s, or -1 when none has.
         /// </summary>
         private static double AverageKBitsPerSec(string kind, SpeedResult[] results, CommsEventType progress, CommsEventType completed, long ticksPerSecond, StringBuilder log)
         {
@@ -282,8 +282,8 @@ namespace LsmServerStandIn
                 sum += speed;
                 count++;
             }
-            double average = count > 0 ? sum / count : -1;
-            log.AppendFormat(CultureInfo.InvariantCulture, " mean {0:0.#} kbit/s", average);
+            double average = count > 0 ? Math.Round(sum / count) : -1;
+            log.AppendFormat(CultureInfo.InvariantCulture, " mean {0} kbit/s", average);
             return average;
         }
 

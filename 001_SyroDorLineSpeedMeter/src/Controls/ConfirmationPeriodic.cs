@@ -213,19 +213,19 @@ namespace SyroDor.LineSpeedMeter.Controls
             this.lblProfile.Font = new System.Drawing.Font("Arial", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.lblProfile.Location = new System.Drawing.Point(8, 112);
             this.lblProfile.Name = "lblProfile";
-            this.lblProfile.Size = new System.Drawing.Size(526, 52);
+            this.lblProfile.Size = new System.Drawing.Size(526, 36);
             this.lblProfile.TabIndex = 2;
             // lblRemindMeAgainIn
             this.lblRemindMeAgainIn.AutoSize = true;
             this.lblRemindMeAgainIn.BackColor = System.Drawing.Color.Transparent;
-            this.lblRemindMeAgainIn.Location = new System.Drawing.Point(8, 181);
+            this.lblRemindMeAgainIn.Location = new System.Drawing.Point(8, 154);
             this.lblRemindMeAgainIn.Name = "lblRemindMeAgainIn";
             this.lblRemindMeAgainIn.TabIndex = 3;
             // cboRemindMeAgainIn
             this.cboRemindMeAgainIn.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cboRemindMeAgainIn.Location = new System.Drawing.Point(130, 178);
+            this.cboRemindMeAgainIn.Location = new System.Drawing.Point(11, 178);
             this.cboRemindMeAgainIn.Name = "cboRemindMeAgainIn";
-            this.cboRemindMeAgainIn.Size = new System.Drawing.Size(100, 21);
+            this.cboRemindMeAgainIn.Size = new System.Drawing.Size(144, 21);
             this.cboRemindMeAgainIn.TabIndex = 4;
             // cmdConfirm
             this.cmdConfirm.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
