@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using SyroDor.LineSpeedMeter;
@@ -22,17 +23,20 @@ namespace LineSpeedMeter.Tests
             get
             {
                 Start();
-                // Other tests may point the engine elsewhere.
-                TestingEngine.soapEndPoint = server.Url;
                 return window;
             }
         }
 
+        /// <summary>
+        /// The listener the main window's engine talks to; other tests may have pointed the engine
+        /// elsewhere, so this points it back.
+        /// </summary>
         public static SoapListener Server
         {
             get
             {
                 Start();
+                TestingEngine.soapEndPoint = server.Url;
                 return server;
             }
         }
@@ -43,16 +47,7 @@ namespace LineSpeedMeter.Tests
             {
                 return;
             }
-            DiskStore.Instance.HasVeryFirstTestBeenRun = true;
-            DiskStore.Instance.PeriodAfterStartupFirstSpeedTestMSecs = 3600000;
-            DiskStore.Instance.PeriodAfterStartupFirstDnsTestMSecs = 3600000;
-            DiskStore.Instance.PeriodAfterStartupFirstPerceptionCheckMSecs = 3600000;
-            DiskStore.Instance.ServerScheduledTestTimeOfDayMSecs = null;
-            DiskStore.Instance.RequestPeriodicConnectionProfileConfirmation = false;
-            DiskStore.Instance.NewVersionDownloadUri = string.Empty;
-            DiskStore.Instance.ShowPerceptionSurvey = false;
-            DiskStore.Instance.Messages = new MessageCollection();
-
+            ResetEngineState();
             server = new SoapListener();
             ManualResetEvent loaded = new ManualResetEvent(false);
             Thread thread = new Thread(() =>
@@ -71,6 +66,57 @@ namespace LineSpeedMeter.Tests
             thread.IsBackground = true;
             thread.Start();
             loaded.WaitOne();
+        }
+
+        /// <summary>
+        /// Puts the engine's stored state, which this machine keeps between runs, back to a known
+        /// start: no first-test notice, no scheduled work within the hour, nothing pending.
+        /// </summary>
+        public static void ResetEngineState()
+        {
+            DiskStore.Instance.LineSpeedMeterUserId = "2009-5-14-8-30-0-1-2";
+            DiskStore.Instance.ProxyServer = string.Empty;
+            DiskStore.Instance.UserProvidedBrowserFile = string.Empty;
+            DiskStore.Instance.HasVeryFirstTestBeenRun = true;
+            DiskStore.Instance.PeriodAfterStartupFirstSpeedTestMSecs = 3600000;
+            DiskStore.Instance.PeriodAfterStartupFirstDnsTestMSecs = 3600000;
+            DiskStore.Instance.PeriodAfterStartupFirstPerceptionCheckMSecs = 3600000;
+            DiskStore.Instance.ServerScheduledTestTimeOfDayMSecs = null;
+            DiskStore.Instance.RequestPeriodicConnectionProfileConfirmation = false;
+            DiskStore.Instance.NewVersionDownloadUri = string.Empty;
+            DiskStore.Instance.ShowPerceptionSurvey = false;
+            DiskStore.Instance.Messages = new MessageCollection();
+        }
+
+        /// <summary>
+        /// Makes a shell script the chosen browser; each page it is asked to open is appended to
+        /// the file whose path is returned.
+        /// </summary>
+        public static string UseFakeBrowser()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "LineSpeedMeter.Tests");
+            Directory.CreateDirectory(folder);
+            string opened = Path.Combine(folder, "opened.txt");
+            string browser = Path.Combine(folder, "browser");
+            File.WriteAllText(browser, "#!/bin/sh\necho \"$1\" >> '" + opened + "'\n");
+            File.Delete(opened);
+            System.Diagnostics.Process.Start("chmod", "+x " + browser).WaitForExit();
+            TestingEngine.Instance.SetBrowser(false, browser);
+            return opened;
+        }
+
+        /// <summary>
+        /// Waits up to 20 seconds for the fake browser to be asked for a page and returns them all.
+        /// </summary>
+        public static string OpenedPages(string opened)
+        {
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (!File.Exists(opened) && DateTime.Now < end)
+            {
+                Thread.Sleep(50);
+            }
+            Thread.Sleep(100);
+            return File.ReadAllText(opened);
         }
 
         static void CloseDialogs(object sender, EventArgs e)
@@ -144,6 +190,10 @@ namespace LineSpeedMeter.Tests
                 {
                     throw new TimeoutException("speed test");
                 }
+                // The cycle ends when the engine lets go of the connection, after the windows have
+                // handled the results.
+                TestingEngine.WaitForConnection();
+                TestingEngine.FinishedWithConnection();
             }
         }
 

@@ -12,7 +12,8 @@ namespace LineSpeedMeter.Tests
 {
     /// <summary>
     /// Answers the client's SOAP calls on 127.0.0.1 and keeps the body of each request it got.
-    /// GetSpeedStatus gets Parameters; every other operation gets true (or an empty result).
+    /// GetSpeedStatus gets Parameters, GetDnsStatus gets Dns; every other operation gets true (or
+    /// an empty result).
     /// </summary>
     internal class SoapListener : IDisposable
     {
@@ -22,6 +23,7 @@ namespace LineSpeedMeter.Tests
         readonly List<KeyValuePair<string, string>> requests = new List<KeyValuePair<string, string>>();
         public readonly string Url;
         public TestingParameters Parameters = new TestingParameters();
+        public DnsStatus Dns;
 
         public SoapListener()
         {
@@ -74,6 +76,10 @@ namespace LineSpeedMeter.Tests
                     if (operation == "GetSpeedStatus")
                     {
                         result = Serialize(Parameters, "GetSpeedStatusResult");
+                    }
+                    else if (operation == "GetDnsStatus" && Dns != null)
+                    {
+                        result = Serialize(Dns, "GetDnsStatusResult");
                     }
                     else if (operation == "GetDnsStatus" || operation == "GetPerceptionStatus")
                     {

@@ -18,6 +18,7 @@ namespace LineSpeedMeter.Tests
         [Fact]
         public void SpeedTestThroughTheEngineReportsTheSpeedsTheStandInComputed()
         {
+            MainWindow.ResetEngineState();
             int port = SoapListener.FreePort();
             StandIn standIn = StandIn.Start(port, StandIn.DefaultSettingsFile);
             try
@@ -25,7 +26,6 @@ namespace LineSpeedMeter.Tests
                 string id = "2009-5-14-8-30-0-1-2";
                 TestingEngine engine = TestingEngine.Instance;
                 engine.LineSpeedMeterUserId = id;
-                engine.ProxyServer = string.Empty;
                 LastSpeedResultsAvailableEventArgs results = null;
                 ManualResetEvent resultsArrived = new ManualResetEvent(false);
                 ManualResetEvent testFinished = new ManualResetEvent(false);

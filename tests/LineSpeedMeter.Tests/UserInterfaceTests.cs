@@ -15,10 +15,14 @@ namespace LineSpeedMeter.Tests
         {
             UserInterface window = MainWindow.Window;
             Assert.Equal(MainWindow.Server.Url, TestingEngine.soapEndPoint);
-            MainWindow.WaitFor(() => MainWindow.Find<Label>("lblTimeUntilNextTest").Visible, "next test countdown");
-
             Assert.Empty(MainWindow.OnUi(() => EmptyTexts(window)));
-            Assert.True(MainWindow.Find<Panel>("panTestingFrequency").Visible);
+
+            // A new test frequency restarts the schedule, and the countdown shows the next test.
+            int frequency = TestingEngine.Instance.TestFrequency % 48 + 1;
+            MainWindow.OnUi(() => MainWindow.Find<NumericUpDown>("txtTestFrequency").Value = frequency);
+            MainWindow.WaitFor(() => TestingEngine.Instance.TestFrequency == frequency && MainWindow.Find<Label>("lblTimeUntilNextTest").Visible, "next test countdown");
+            System.Text.RegularExpressions.Match next = System.Text.RegularExpressions.Regex.Match(MainWindow.Find<Label>("lblTimeUntilNextTest").Text, @"Next test: (\d+) hr (\d+) min");
+            Assert.InRange(int.Parse(next.Groups[1].Value) * 60 + int.Parse(next.Groups[2].Value), 1440 / frequency - 1, 1440 / frequency);
         }
 
         [Fact]
@@ -127,6 +131,197 @@ namespace LineSpeedMeter.Tests
             Assert.True(thread.Join(20000));
             Assert.True(completed);
             Assert.Equal("2010-1-2-3-4-5-6-7", TestingEngine.Instance.LineSpeedMeterUserId);
+        }
+
+        [Fact]
+        public void ServerScheduleHidesTheFrequencyBoxAndHandingBackShowsIt()
+        {
+            SoapListener server = MainWindow.Server;
+            Panel frequency = MainWindow.Find<Panel>("panTestingFrequency");
+            int changes = 0;
+            EventHandler counter = (sender, e) => changes++;
+            TestingEngine.Instance.TestingScheduleChanged += counter;
+            try
+            {
+                server.Parameters.speedStatus.mSecsOfTestTimeDuringDay = new int[] { 3600000, 64800000 };
+                MainWindow.RunSpeedTest();
+                Assert.Equal(1, changes);
+                Assert.False(MainWindow.OnUi(() => frequency.Visible));
+
+                MainWindow.RunSpeedTest();
+                Assert.Equal(1, changes);
+
+                server.Parameters.speedStatus.mSecsOfTestTimeDuringDay = null;
+                MainWindow.RunSpeedTest();
+                Assert.Equal(2, changes);
+                Assert.True(MainWindow.OnUi(() => frequency.Visible));
+            }
+            finally
+            {
+                TestingEngine.Instance.TestingScheduleChanged -= counter;
+                server.Parameters.speedStatus.mSecsOfTestTimeDuringDay = null;
+            }
+        }
+
+        [Fact]
+        public void ConfirmationAfterIPChangeDisablesTestingForTheNewProfile()
+        {
+            SoapListener server = MainWindow.Server;
+            ConfirmationAfterIPChange panel = MainWindow.Panel<ConfirmationAfterIPChange>();
+            TestingDisabled disabled = MainWindow.Panel<TestingDisabled>();
+            server.Parameters.generalParameters.requestConnectionProfileConfirmationAfterIPChange = true;
+            server.Parameters.generalParameters.currentConnectionProfileDescription = "Home DSL";
+            server.Parameters.generalParameters.newConnectionProfileDescription = "Mobile 4G";
+            MainWindow.RunSpeedTest();
+            server.Parameters.generalParameters.requestConnectionProfileConfirmationAfterIPChange = false;
+            MainWindow.WaitFor(() => panel.Visible, "confirmation after IP change shown");
+            string message = MainWindow.OnUi(() => MainWindow.Child<Label>(panel, "lblMessage").Text);
+            Assert.Contains("Home DSL", message);
+            Assert.Contains("Mobile 4G", message);
+
+            MainWindow.OnUi(() =>
+            {
+                MainWindow.Child<Button>(panel, "cmdDisable").PerformClick();
+                return 0;
+            });
+            MainWindow.WaitFor(() => !panel.Visible && disabled.Visible, "testing disabled shown");
+            Assert.Single(server.Requests("DisableTesting"));
+            MainWindow.RunSpeedTest();
+            MainWindow.WaitFor(() => !disabled.Visible, "testing enabled again by the server");
+        }
+
+        [Fact]
+        public void TestingDisabledByTheServerShowsItsPanelAndTheProfileLink()
+        {
+            SoapListener server = MainWindow.Server;
+            TestingDisabled panel = MainWindow.Panel<TestingDisabled>();
+            string opened = MainWindow.UseFakeBrowser();
+            server.Parameters.speedStatus.testsAreDisabled = true;
+            try
+            {
+                MainWindow.RunSpeedTest();
+            }
+            finally
+            {
+                server.Parameters.speedStatus.testsAreDisabled = false;
+            }
+            MainWindow.WaitFor(() => panel.Visible, "testing disabled shown");
+
+            MainWindow.OnUi(() =>
+            {
+                MainWindow.Child<Button>(panel, "cmdProfile").PerformClick();
+                return 0;
+            });
+            Assert.Contains("/Wizard/?Id=" + TestingEngine.Instance.LineSpeedMeterUserId, MainWindow.OpenedPages(opened));
+            Assert.False(MainWindow.OnUi(() => panel.Visible));
+        }
+
+        [Fact]
+        public void HelpLinkOpensTheHelpPageInTheChosenBrowser()
+        {
+            MainWindow.Server.ToString();
+            string opened = MainWindow.UseFakeBrowser();
+            MainWindow.OnUi(() =>
+            {
+                Label help = MainWindow.Find<Label>("lblHelp");
+                help.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(help, new object[] { EventArgs.Empty });
+                return 0;
+            });
+            Assert.Equal("http://www.linetest.example/portal/LineSpeed/Resources/Help/Program/?Id=" + TestingEngine.Instance.LineSpeedMeterUserId + "\n", MainWindow.OpenedPages(opened));
+        }
+
+        [Fact]
+        public void OptionsSaveTheProxyAndShowTheTraceLog()
+        {
+            MainWindow.Server.ToString();
+            OptionUI options = Options();
+            try
+            {
+                OnOptionsTab("tabSettings", () =>
+                {
+                    MainWindow.Child<TextBox>(options, "txtProxyServer").Text = "http://proxy.example";
+                    MainWindow.Child<NumericUpDown>(options, "txtProxyPort").Value = 3128;
+                    MainWindow.Child<CheckBox>(options, "chkLogToScreen").Checked = true;
+                    MainWindow.Child<Button>(options, "cmdOK").PerformClick();
+                });
+                Assert.Equal("proxy.example", TestingEngine.Instance.ProxyServer);
+                Assert.Equal(3128, TestingEngine.Instance.ProxyPort);
+
+                System.Diagnostics.Trace.WriteLine("A line for the log tab");
+                MainWindow.WaitFor(() => MainWindow.Child<ListBox>(options, "lstLog").Items[MainWindow.Child<ListBox>(options, "lstLog").Items.Count - 1].ToString().EndsWith(": A line for the log tab"), "log line shown");
+            }
+            finally
+            {
+                TestingEngine.Instance.ProxyServer = string.Empty;
+                TestingEngine.Instance.ProxyPort = null;
+            }
+        }
+
+        [Fact]
+        public void ContactUsSendsTheFeedback()
+        {
+            SoapListener server = MainWindow.Server;
+            OptionUI options = Options();
+            OnOptionsTab("tabContactUs", () =>
+            {
+                MainWindow.Child<TextBox>(options, "txtContactName").Text = "Pat";
+                MainWindow.Child<TextBox>(options, "txtMessage").Text = "The line is slow in the evening.";
+                MainWindow.Child<Button>(options, "cmdSend").PerformClick();
+            });
+            MainWindow.WaitFor(() => MainWindow.Child<Button>(options, "cmdSend").Enabled && MainWindow.Child<TextBox>(options, "txtMessage").Text == "", "feedback sent");
+            Assert.Contains("<name>Pat</name>", server.Requests("SendFeedback")[0]);
+            Assert.Contains("<message>The line is slow in the evening.</message>", server.Requests("SendFeedback")[0]);
+        }
+
+        [Fact]
+        public void DetailedAnalysisSendsTheSavedRunsAndOpensItsPage()
+        {
+            SoapListener server = MainWindow.Server;
+            string opened = MainWindow.UseFakeBrowser();
+            SyroDor.LineSpeedMeter.LsmServer.SpeedResult result = new SyroDor.LineSpeedMeter.LsmServer.SpeedResult();
+            result.testGuid = Guid.NewGuid();
+            result.resultTimings = new SyroDor.LineSpeedMeter.LsmServer.ResultTiming[] { new SyroDor.LineSpeedMeter.LsmServer.ResultTiming() };
+            result.resultTimings[0].eventId = 22;
+            result.resultTimings[0].bytes = 2000000;
+            result.resultTimings[0].timeIndexTicks = 9876543;
+            DetailedAnalysis.SaveResults(new[] { result }, null, null, null);
+
+            bool loaded = false;
+            foreach (SyroDor.LineSpeedMeter.LsmServer.SpeedResult[] run in DetailedAnalysis.GetDownloadResults())
+            {
+                if (run != null && run[0].testGuid == result.testGuid)
+                {
+                    loaded = run[0].resultTimings[0].timeIndexTicks == 9876543 && run[0].resultTimings[0].bytes == 2000000;
+                }
+            }
+            Assert.True(loaded);
+
+            // The Analysis tab offers the button once a test has succeeded with saved runs.
+            MainWindow.RunSpeedTest();
+            OnOptionsTab("tabAnalysis", () => MainWindow.Child<Button>(Options(), "cmdGoToDetailedAnalysis").PerformClick());
+            Assert.Contains("<testGuid>" + result.testGuid + "</testGuid>", server.Requests("DetailedAnalysis")[0]);
+            Assert.Contains("Reason=DetailedAnalysis", MainWindow.OpenedPages(opened));
+        }
+
+        static OptionUI Options()
+        {
+            return (OptionUI)typeof(UserInterface).GetField("options", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        }
+
+        /// <summary>
+        /// Opens Options on that tab, as the Options button does, and does what the user does there.
+        /// </summary>
+        static void OnOptionsTab(string tab, Action action)
+        {
+            MainWindow.OnUi(() =>
+            {
+                OptionUI options = Options();
+                MainWindow.Find<Button>("cmdOptions").PerformClick();
+                MainWindow.Child<TabControl>(options, "tabOptions").SelectedTab = MainWindow.Child<TabPage>(options, tab);
+                action();
+                options.Hide();
+                return 0;
+            });
         }
 
         /// <summary>
