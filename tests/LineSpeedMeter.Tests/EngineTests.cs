@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Reflection;
 using SyroDor.LineSpeedMeter;
 using SyroDor.LineSpeedMeter.LsmServer;
 using Xunit;
@@ -33,6 +35,87 @@ namespace LineSpeedMeter.Tests
                 Assert.Equal(4096, parameters.speedStatus.uploadSize);
                 Assert.Equal(512.5, parameters.speedStatus.lastDownloadSpeedResultKBitsPerSec);
             }
+        }
+
+        [Fact]
+        public void DnsTestLooksUpTheServersDomainsAndSendsTheResults()
+        {
+            using (SoapListener server = new SoapListener())
+            {
+                TestingEngine.soapEndPoint = server.Url;
+                server.Dns = new DnsStatus();
+                server.Dns.dnsTestEnabled = true;
+                server.Dns.domains = new string[] { "localhost" };
+                server.Dns.dnsTestPeriodMSecs = 3600000;
+                TestingEngine.Instance.PerformDNSTest();
+
+                System.Collections.Generic.List<string> requests = server.Requests("GetDnsStatus");
+                Assert.Contains("<domain>localhost</domain>", requests[requests.Count - 1]);
+                Assert.Contains("<successfulLookup>true</successfulLookup>", requests[requests.Count - 1]);
+            }
+        }
+
+        [Fact]
+        public void LoggedExceptionsAreWrittenDownAndSentWithTheNextStatusCall()
+        {
+            using (SoapListener server = new SoapListener())
+            {
+                TestingEngine.soapEndPoint = server.Url;
+                string marker = "Logged for the server " + Guid.NewGuid();
+                TestingEngine.Instance.LogException(new InvalidOperationException(marker));
+                Assert.Contains(marker, File.ReadAllText(Path.Combine(Environment.CurrentDirectory, "Exceptions.txt")));
+
+                MainWindow.RunSpeedTest();
+                Assert.Contains(marker, server.Requests("GetSpeedStatus")[0]);
+            }
+        }
+
+        [Fact]
+        public void UpgradeFromVersion3ImportsTheSettingsAndRemovesTheOldFiles()
+        {
+            Type start = typeof(UserInterface).Assembly.GetType("SyroDor.LineSpeedMeter.Start");
+            PropertyInfo isUpgrade = start.GetProperty("IsUpgradeFromVersion3", BindingFlags.Static | BindingFlags.NonPublic);
+            string folder = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
+            MainWindow.ResetEngineState();
+            File.WriteAllLines(Path.Combine(folder, "Settings.txt"), new string[]
+            {
+                @"Line Speed Meter V3.0\UI\Line Speed Meter Id=2008-3-4-5-6-7-8-9",
+                @"Line Speed Meter V3.0\UI\Testing Regularity=6",
+                @"Line Speed Meter V3.0\UI\Use A Proxy=1",
+                @"Line Speed Meter V3.0\UI\Proxy=http://proxy.example",
+                @"Line Speed Meter V3.0\UI\HTTPPort=8080",
+            });
+            File.WriteAllText(Path.Combine(folder, "DNS.dat"), "version 3");
+            try
+            {
+                Assert.True((bool)isUpgrade.GetValue(null));
+                Assert.True((bool)start.GetMethod("UpgradeFromVersion3", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null));
+
+                TestingEngine engine = TestingEngine.Instance;
+                Assert.Equal("2008-3-4-5-6-7-8-9", engine.LineSpeedMeterUserId);
+                Assert.Equal(6, engine.TestFrequency);
+                Assert.Equal("proxy.example", engine.ProxyServer);
+                Assert.Equal(8080, engine.ProxyPort);
+                Assert.True(File.Exists(Path.Combine(folder, "Backup of Version 3 Settings.txt")));
+                Assert.False(File.Exists(Path.Combine(folder, "DNS.dat")));
+                Assert.False((bool)isUpgrade.GetValue(null));
+            }
+            finally
+            {
+                File.Delete(Path.Combine(folder, "Settings.txt"));
+                File.Delete(Path.Combine(folder, "Backup of Version 3 Settings.txt"));
+                MainWindow.ResetEngineState();
+            }
+        }
+
+        [Fact]
+        public void UninstallSwitchRemovesTheAutoStartEntry()
+        {
+            UserInterface.InstallAutoStart();
+            Assert.True(UserInterface.IsAutoStartInstalled);
+            typeof(UserInterface).Assembly.GetType("SyroDor.LineSpeedMeter.Start").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic)
+                .Invoke(null, new object[] { new string[] { " -Uninstall " } });
+            Assert.False(UserInterface.IsAutoStartInstalled);
         }
 
         [Fact]

@@ -303,6 +303,44 @@ namespace LineSpeedMeter.Tests
             Assert.Contains("Reason=DetailedAnalysis", MainWindow.OpenedPages(opened));
         }
 
+        [Fact]
+        public void MessagesFromTheServerAreShownOpenedAndAcknowledged()
+        {
+            MainWindow.Window.ToString();
+            MainWindow.ResetEngineState();
+            string opened = MainWindow.UseFakeBrowser();
+            string id = TestingEngine.Instance.LineSpeedMeterUserId;
+            int port = SoapListener.FreePort();
+            LsmServerStandIn.StandIn standIn = LsmServerStandIn.StandIn.Start(port, LsmServerStandIn.StandIn.DefaultSettingsFile);
+            try
+            {
+                TestingEngine.Instance.StartEngine("http://127.0.0.1:" + port + "/LsmSoapApi.asmx");
+                MainWindow.RunSpeedTest();
+                Messages panel = MainWindow.Panel<Messages>();
+                TextBox text = MainWindow.Child<TextBox>(panel, "txtMessage");
+                MainWindow.WaitFor(() => panel.Visible && text.Text.StartsWith("Welcome to the stand-in server."), "first message shown");
+
+                MainWindow.OnUi(() =>
+                {
+                    LinkLabel link = MainWindow.Child<LinkLabel>(panel, "hyperlink");
+                    link.GetType().GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(null) });
+                    MainWindow.Child<Button>(panel, "cmdAcknowledge").PerformClick();
+                    return 0;
+                });
+                Assert.Contains("/Messages/?Id=" + id, MainWindow.OpenedPages(opened));
+                MainWindow.WaitFor(() => text.Text.StartsWith("A second message"), "second message shown");
+                Assert.Contains(1, standIn.Operations.User(id).AcknowledgedMessages);
+
+                TestingEngine.Instance.ClearAllAcknowledgedMessages();
+                Assert.Single(TestingEngine.Instance.Messages);
+            }
+            finally
+            {
+                standIn.Stop();
+                MainWindow.ResetEngineState();
+            }
+        }
+
         static OptionUI Options()
         {
             return (OptionUI)typeof(UserInterface).GetField("options", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
