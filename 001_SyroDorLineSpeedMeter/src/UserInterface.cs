@@ -23,7 +23,7 @@ namespace SyroDor.LineSpeedMeter
 		private const int OffsetFromTopAfterVisibilityChange = 10;
 
 		private const string AutoRunRoot = @"HKEY_LOCAL_MACHINE";
-		private const string AutoRunKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run\";
+		private const string AutoRunKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run";
 		private const string AutoRunValueName = "Line Speed Meter";
 		private const string AutoRunOldValueName = "Line Speed Meter V3.0";
 

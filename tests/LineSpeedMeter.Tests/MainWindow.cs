@@ -10,13 +10,12 @@ namespace LineSpeedMeter.Tests
 {
     /// <summary>
     /// The program's main window, run once on its own UI thread as Start.Main runs it, against a
-    /// SoapListener. Message boxes and result windows that come up are closed and their texts kept.
+    /// SoapListener. Message boxes and result windows that come up are closed.
     /// </summary>
     internal static class MainWindow
     {
         static UserInterface window;
         static SoapListener server;
-        public static readonly List<string> ClosedMessages = new List<string>();
 
         public static UserInterface Window
         {
@@ -130,24 +129,9 @@ namespace LineSpeedMeter.Tests
             {
                 if (form is Results || form.GetType().Name.Contains("MessageBox"))
                 {
-                    lock (ClosedMessages)
-                    {
-                        ClosedMessages.Add(form.Text + ": " + string.Join(" ", AllTexts(form)));
-                    }
                     form.Close();
                 }
             }
-        }
-
-        public static List<string> AllTexts(Control root)
-        {
-            List<string> texts = new List<string>();
-            foreach (Control control in root.Controls)
-            {
-                texts.Add(control.Text);
-                texts.AddRange(AllTexts(control));
-            }
-            return texts;
         }
 
         /// <summary>
