@@ -219,7 +219,7 @@ namespace LineSpeedMeter.Tests
         [Fact]
         public void HelpLinkOpensTheHelpPageInTheChosenBrowser()
         {
-            MainWindow.Server.ToString();
+            Assert.NotNull(MainWindow.Server);
             string opened = MainWindow.UseFakeBrowser();
             MainWindow.OnUi(() =>
             {
@@ -233,7 +233,7 @@ namespace LineSpeedMeter.Tests
         [Fact]
         public void OptionsSaveTheProxyAndShowTheTraceLog()
         {
-            MainWindow.Server.ToString();
+            Assert.NotNull(MainWindow.Server);
             OptionUI options = Options();
             try
             {
@@ -306,7 +306,7 @@ namespace LineSpeedMeter.Tests
         [Fact]
         public void MessagesFromTheServerAreShownOpenedAndAcknowledged()
         {
-            MainWindow.Window.ToString();
+            Assert.NotNull(MainWindow.Window);
             MainWindow.ResetEngineState();
             string opened = MainWindow.UseFakeBrowser();
             string id = TestingEngine.Instance.LineSpeedMeterUserId;
