@@ -11,6 +11,7 @@ using System.Security.Cryptography;
 using System.Text;
 using SyroDor.LineSpeedMeter.Comms;
 using SyroDor.LineSpeedMeter.LsmServer;
+using ClientVersion = SyroDor.LineSpeedMeter.Version;
 using LsmVersion = SyroDor.LineSpeedMeter.LsmServer.Version;
 
 namespace LsmServerStandIn
@@ -430,13 +431,15 @@ namespace LsmServerStandIn
                 return null;
             }
             string[] parts = newest.Split('.');
-            int major = int.Parse(parts[0], CultureInfo.InvariantCulture);
-            int minor = int.Parse(parts[1], CultureInfo.InvariantCulture);
-            int build = int.Parse(parts[2], CultureInfo.InvariantCulture);
-            bool older = version.majorVersion != major ? version.majorVersion < major
-                : version.minorVersion != minor ? version.minorVersion < minor
-                : version.build < build;
-            if (!older)
+            ClientVersion newestVersion = new ClientVersion();
+            newestVersion.MajorVersion = int.Parse(parts[0], CultureInfo.InvariantCulture);
+            newestVersion.MinorVersion = int.Parse(parts[1], CultureInfo.InvariantCulture);
+            newestVersion.BuildNumber = int.Parse(parts[2], CultureInfo.InvariantCulture);
+            ClientVersion callersVersion = new ClientVersion();
+            callersVersion.MajorVersion = version.majorVersion;
+            callersVersion.MinorVersion = version.minorVersion;
+            callersVersion.BuildNumber = version.build;
+            if (!(callersVersion < newestVersion))
             {
                 return null;
             }
