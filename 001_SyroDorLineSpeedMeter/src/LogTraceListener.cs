@@ -11,6 +11,15 @@ namespace SyroDor.LineSpeedMeter
     {
         public event EventHandler<LogEventArgs> Log;
 
+        /// <summary>
+        /// Trace calls the listener without a lock (with Trace.UseGlobalLock off), so a line written
+        /// on the window thread does not wait for a worker whose line waits for the window thread.
+        /// </summary>
+        public override bool IsThreadSafe
+        {
+            get { return true; }
+        }
+
         public override void Write(string message)
         {
             OnLog(new LogEventArgs(message));

@@ -29,6 +29,7 @@ namespace SyroDor.LineSpeedMeter
             // here; nothing in this class removes them, which depends on the form being hidden
             // rather than closed.
             this.userInterface = userInterface;
+            Trace.UseGlobalLock = false;
             Trace.Listeners.Add(this.logTraceListener);
             this.logTraceListener.Log += this.LogAvailable;
 

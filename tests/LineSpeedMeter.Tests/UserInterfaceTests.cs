@@ -341,6 +341,53 @@ namespace LineSpeedMeter.Tests
             }
         }
 
+        /// <summary>
+        /// The Options log listener gets every trace line, so a worker's trace waits for the window
+        /// thread; a trace and a cancel on the window thread meanwhile must not wait for that worker.
+        /// </summary>
+        [Fact]
+        public void TraceAndCancelOnTheWindowThreadDuringATestReturn()
+        {
+            UserInterface window = MainWindow.Window;
+            MainWindow.ResetEngineState();
+            int port = SoapListener.FreePort();
+            LsmServerStandIn.StandIn standIn = LsmServerStandIn.StandIn.Start(port, LsmServerStandIn.StandIn.DefaultSettingsFile);
+            ManualResetEvent progress = new ManualResetEvent(false);
+            ManualResetEvent finished = new ManualResetEvent(false);
+            EventHandler<TestProgressEventArgs> onProgress = (sender, e) => progress.Set();
+            EventHandler<TestFinishedEventArgs> onFinished = (sender, e) => finished.Set();
+            TestingEngine.Instance.TestProgress += onProgress;
+            TestingEngine.Instance.TestFinished += onFinished;
+            try
+            {
+                TestingEngine.Instance.StartEngine("http://127.0.0.1:" + port + "/LsmSoapApi.asmx");
+                Button run = MainWindow.Find<Button>("cmdRunTest");
+                MainWindow.OnUi(() =>
+                {
+                    run.PerformClick();
+                    return 0;
+                });
+                Assert.True(progress.WaitOne(30000), "test started");
+                IAsyncResult cancel = window.BeginInvoke(new Action(() =>
+                {
+                    // Meanwhile the transfers trace, and their log lines wait for this thread.
+                    Thread.Sleep(500);
+                    System.Diagnostics.Trace.WriteLine("A line from the window thread");
+                    run.PerformClick();
+                }));
+                Assert.True(cancel.AsyncWaitHandle.WaitOne(10000), "window thread blocked");
+                Assert.True(finished.WaitOne(30000), "cancelled test did not end");
+                MainWindow.WaitFor(() => run.Text == SyroDor.LineSpeedMeter.UI.UserInterfaceRes.RunTestNow, "run button back");
+            }
+            finally
+            {
+                TestingEngine.Instance.TestProgress -= onProgress;
+                TestingEngine.Instance.TestFinished -= onFinished;
+                standIn.Stop();
+                MainWindow.ResetEngineState();
+            }
+        }
+
         static OptionUI Options()
         {
             return (OptionUI)typeof(UserInterface).GetField("options", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
