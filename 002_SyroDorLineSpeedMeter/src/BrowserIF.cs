@@ -20,7 +20,15 @@ namespace SyroDor.LineSpeedMeter
             string userProvidedBrowserFile = DiskStore.Instance.UserProvidedBrowserFile;
             if (String.IsNullOrEmpty(userProvidedBrowserFile))
             {
-                Process.Start(uri.ToString());
+                // Mono does not hand a URL to the desktop's opener, so on Unix xdg-open is called.
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                {
+                    Process.Start("xdg-open", uri.ToString());
+                }
+                else
+                {
+                    Process.Start(uri.ToString());
+                }
             }
             else
             {

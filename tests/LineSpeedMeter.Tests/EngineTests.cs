@@ -147,6 +147,15 @@ namespace LineSpeedMeter.Tests
         }
 
         [Fact]
+        public void WithNoBrowserChosenPagesOpenWithTheSystemOpener()
+        {
+            string opened = MainWindow.UseFakeBrowser();
+            TestingEngine.Instance.SetBrowser(true, null);
+            TestingEngine.Instance.GoToHelpPage();
+            Assert.Equal("http://www.linetest.example/portal/LineSpeed/Resources/Help/Program/?Id=" + TestingEngine.Instance.LineSpeedMeterUserId + "\n", MainWindow.OpenedPages(opened));
+        }
+
+        [Fact]
         public void WindowTitleReplacesTokens()
         {
             WindowTitle.Instance.WindowTitleAvailable("[Company] [Application] [Version] [Build]");

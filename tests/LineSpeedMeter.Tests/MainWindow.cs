@@ -88,15 +88,16 @@ namespace LineSpeedMeter.Tests
         }
 
         /// <summary>
-        /// Makes a shell script the chosen browser; each page it is asked to open is appended to
-        /// the file whose path is returned.
+        /// Makes a shell script the chosen browser, and the xdg-open first on the PATH; each page it
+        /// is asked to open is appended to the file whose path is returned.
         /// </summary>
         public static string UseFakeBrowser()
         {
             string folder = Path.Combine(Path.GetTempPath(), "LineSpeedMeter.Tests");
             Directory.CreateDirectory(folder);
+            Environment.SetEnvironmentVariable("PATH", folder + ":" + Environment.GetEnvironmentVariable("PATH"));
             string opened = Path.Combine(folder, "opened.txt");
-            string browser = Path.Combine(folder, "browser");
+            string browser = Path.Combine(folder, "xdg-open");
             File.WriteAllText(browser, "#!/bin/sh\necho \"$1\" >> '" + opened + "'\n");
             File.Delete(opened);
             System.Diagnostics.Process.Start("chmod", "+x " + browser).WaitForExit();
