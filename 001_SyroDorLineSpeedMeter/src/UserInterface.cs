@@ -120,13 +120,13 @@ namespace SyroDor.LineSpeedMeter
 				TestingEngine.Instance.StartEngine(soapEndPoint);
 				Trace.WriteLine("LSM engine started");
 
-				// Hiding in Load keeps a form started minimized out of view and off the taskbar;
-				// only the tray icon remains.
+				// A form started minimized is hidden once its first showing is done (Mono shows it
+				// after Load); StartupMinimized has already kept it off the taskbar, so only the
+				// tray icon remains.
 				if (startupMinimized)
 				{
-					this.Hide();
+					this.BeginInvoke(new MethodInvoker(this.Hide));
 					this.WindowState = FormWindowState.Minimized;
-					this.ShowInTaskbar = false;
 					this.Visible = false;
 				}
 
@@ -1149,9 +1149,11 @@ namespace SyroDor.LineSpeedMeter
 		#region Application Exit/Activation/Deactivation
 		private void ActivateApplication()
 		{
+			// While the form is still hidden: the taskbar setting recreates the handle, and Mono
+			// leaves a handle recreated from the tray menu unmapped once the form is shown.
+			this.ShowInTaskbar = true;  
 			this.Visible = true;
 			this.Activate();
-			this.ShowInTaskbar = true;  
 			this.WindowState = FormWindowState.Normal;
 		}
 
@@ -1198,10 +1200,18 @@ namespace SyroDor.LineSpeedMeter
 
 		#region Public Variables
 
+		/// <summary>
+		/// Set before the form is run: the taskbar setting is made before the handle exists, as
+		/// changing it while the form is first shown recreates the handle and hangs under Mono.
+		/// </summary>
 		public bool StartupMinimized
 		{
 			get {return startupMinimized;}
-			set {startupMinimized = value;}
+			set
+			{
+				startupMinimized = value;
+				this.ShowInTaskbar = !value;
+			}
 		}
 
 		internal string SoapEndPoint
