@@ -84,15 +84,12 @@ namespace LsmServerStandIn
             log.AppendFormat("; parallel download/upload results {0}/{1}; exceptions {2}; interfering processes {3}",
                 Count(parallelDownloadResult), Count(parallelUploadResult), Count(exceptionInfos), Join(interferingProcesses));
 
-            // The first report of a connection only records it; a later different one asks for a
-            // confirmation.
+            // The first report of a connection only records it; while a different one is reported,
+            // every reply asks for a confirmation, until DisableTesting or the recorded one is back.
             string reported = hostInfo == null ? null : Connection(hostInfo);
-            string current = user.LastConnection ?? reported;
-            bool changed = user.LastConnection != null && reported != null && reported != user.LastConnection;
-            if (reported != null)
-            {
-                user.LastConnection = reported;
-            }
+            user.RecordedConnection = user.RecordedConnection ?? reported;
+            string current = user.RecordedConnection;
+            bool changed = current != null && reported != null && reported != current;
 
             TestingParameters parameters = new TestingParameters();
             parameters.generalParameters = General(user, current, reported, changed, interferingProcesses);
@@ -210,7 +207,10 @@ namespace LsmServerStandIn
         /// </summary>
         public bool DisableTesting(string id, LsmVersion version)
         {
-            User(id).TestsAreDisabled = true;
+            UserState user = User(id);
+            user.TestsAreDisabled = true;
+            // The answer to the confirmation: the next connection reported is recorded.
+            user.RecordedConnection = null;
             Log("DisableTesting", id, version, "tests disabled");
             return true;
         }

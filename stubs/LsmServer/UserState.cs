@@ -38,9 +38,10 @@ namespace LsmServerStandIn
         public DateTime? PeriodicConfirmationDue;
 
         /// <summary>
-        /// The connection as the user last reported it (DNS servers and gateways); null before.
+        /// The connection recorded for the user (DNS servers and gateways): the first one reported,
+        /// kept while a different one is asked about; null before that and after DisableTesting.
         /// </summary>
-        public string LastConnection;
+        public string RecordedConnection;
 
         /// <summary>
         /// When the next survey is due; null until the user's answers arrive.

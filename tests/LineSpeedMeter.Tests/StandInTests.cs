@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using LsmServerStandIn;
 using SyroDor.LineSpeedMeter;
+using SyroDor.LineSpeedMeter.LsmServer;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -59,6 +60,27 @@ namespace LineSpeedMeter.Tests
             {
                 standIn.Stop();
             }
+        }
+
+        [Fact]
+        public void ChangedConnectionIsAskedAboutUntilDisableTesting()
+        {
+            Operations operations = new Operations(new Settings(StandIn.DefaultSettingsFile), 8080);
+            string id = "2009-5-14-8-30-0-1-3";
+            SyroDor.LineSpeedMeter.LsmServer.Version version = SyroDor.LineSpeedMeter.Version.GetCurrentVersionForLsmServer();
+            Func<string, GeneralParameters> reply = dns => operations.GetSpeedStatus(id, version, null, null, null, null, null, null, null,
+                new HostInfo { dnsServers = new[] { dns }, defaultGateways = new[] { "192.0.2.1" } }, null, false).generalParameters;
+
+            Assert.False(reply("192.0.2.53").requestConnectionProfileConfirmationAfterIPChange);
+            GeneralParameters first = reply("198.51.100.53");
+            Assert.True(first.requestConnectionProfileConfirmationAfterIPChange);
+            Assert.Contains("192.0.2.53", first.currentConnectionProfileDescription);
+            Assert.Contains("198.51.100.53", first.newConnectionProfileDescription);
+            Assert.True(reply("198.51.100.53").requestConnectionProfileConfirmationAfterIPChange);
+
+            operations.DisableTesting(id, version);
+            Assert.False(reply("198.51.100.53").requestConnectionProfileConfirmationAfterIPChange);
+            Assert.False(reply("198.51.100.53").requestConnectionProfileConfirmationAfterIPChange);
         }
     }
 }
