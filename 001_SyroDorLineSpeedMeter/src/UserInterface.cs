@@ -121,8 +121,9 @@ namespace SyroDor.LineSpeedMeter
 				Trace.WriteLine("LSM engine started");
 
 				// A form started minimized is hidden once its first showing is done (Mono shows it
-				// after Load); StartupMinimized has already kept it off the taskbar, so only the
-				// tray icon remains.
+				// after Load), which keeps it out of view and off the taskbar; only the tray icon
+				// remains. The taskbar setting is left alone: changing it recreates the handle,
+				// which under Mono hangs inside Load and, on opening, runs Load a second time.
 				if (startupMinimized)
 				{
 					this.BeginInvoke(new MethodInvoker(this.Hide));
@@ -1149,11 +1150,9 @@ namespace SyroDor.LineSpeedMeter
 		#region Application Exit/Activation/Deactivation
 		private void ActivateApplication()
 		{
-			// While the form is still hidden: the taskbar setting recreates the handle, and Mono
-			// leaves a handle recreated from the tray menu unmapped once the form is shown.
-			this.ShowInTaskbar = true;  
 			this.Visible = true;
 			this.Activate();
+			this.ShowInTaskbar = true;  
 			this.WindowState = FormWindowState.Normal;
 		}
 
@@ -1200,18 +1199,10 @@ namespace SyroDor.LineSpeedMeter
 
 		#region Public Variables
 
-		/// <summary>
-		/// Set before the form is run: the taskbar setting is made before the handle exists, as
-		/// changing it while the form is first shown recreates the handle and hangs under Mono.
-		/// </summary>
 		public bool StartupMinimized
 		{
 			get {return startupMinimized;}
-			set
-			{
-				startupMinimized = value;
-				this.ShowInTaskbar = !value;
-			}
+			set {startupMinimized = value;}
 		}
 
 		internal string SoapEndPoint

@@ -9,13 +9,19 @@ using SyroDor.LineSpeedMeter.Store;
 namespace LineSpeedMeter.Tests
 {
     /// <summary>
-    /// The program's main window, run once on its own UI thread as Start.Main runs it, against a
-    /// SoapListener. Message boxes and result windows that come up are closed.
+    /// The program's main window, run once on its own UI thread as Start.Main runs it with
+    /// -minimize, then opened from the tray menu, against a SoapListener. Message boxes and result
+    /// windows that come up are closed.
     /// </summary>
     internal static class MainWindow
     {
         static UserInterface window;
         static SoapListener server;
+
+        /// <summary>
+        /// Whether the window was hidden within 20 seconds of loading.
+        /// </summary>
+        public static bool StartedHidden;
 
         public static UserInterface Window
         {
@@ -48,23 +54,41 @@ namespace LineSpeedMeter.Tests
             }
             ResetEngineState();
             server = new SoapListener();
-            ManualResetEvent loaded = new ManualResetEvent(false);
+            ManualResetEvent shown = new ManualResetEvent(false);
+            UserInterface main = null;
             Thread thread = new Thread(() =>
             {
                 System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer();
                 closer.Interval = 100;
                 closer.Tick += CloseDialogs;
                 closer.Start();
-                UserInterface main = new UserInterface();
+                main = new UserInterface();
+                main.StartupMinimized = true;
                 main.SoapEndPoint = server.Url;
-                main.Load += (sender, e) => loaded.Set();
-                window = main;
+                // Under Mono, Load runs before the handle is recorded, when Invoke would not
+                // marshal; Shown comes after.
+                main.Shown += (sender, e) => shown.Set();
                 Application.Run(main);
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;
             thread.Start();
-            loaded.WaitOne();
+            if (!shown.WaitOne(20000))
+            {
+                throw new TimeoutException("main window shown");
+            }
+            window = main;
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (OnUi(() => window.Visible) && DateTime.Now < end)
+            {
+                Thread.Sleep(50);
+            }
+            StartedHidden = !OnUi(() => window.Visible);
+            OnUi(() =>
+            {
+                ((ToolStripMenuItem)typeof(UserInterface).GetField("mnuOpen", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(window)).PerformClick();
+                return 0;
+            });
         }
 
         /// <summary>

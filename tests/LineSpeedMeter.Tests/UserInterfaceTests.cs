@@ -389,52 +389,15 @@ namespace LineSpeedMeter.Tests
         }
 
         /// <summary>
-        /// Started with -minimize, the window finishes loading, stays hidden and off the taskbar,
-        /// and its thread still answers. It runs in a domain of its own, apart from the main window.
+        /// The main window is started as with -minimize (MainWindow): it loads hidden, its thread
+        /// answers, and the tray menu opens it.
         /// </summary>
         [Fact]
-        public void StartedMinimizedTheWindowLoadsHiddenAndKeepsAnswering()
+        public void StartedMinimizedTheWindowLoadsHiddenAndOpensFromTheTray()
         {
-            using (SoapListener server = new SoapListener())
-            {
-                AppDomain domain = AppDomain.CreateDomain("Minimized", null, AppDomain.CurrentDomain.SetupInformation);
-                MinimizedWindow window = (MinimizedWindow)domain.CreateInstanceAndUnwrap(typeof(MinimizedWindow).Assembly.FullName, typeof(MinimizedWindow).FullName);
-                Assert.False(window.ShownAfterLoad(server.Url));
-            }
-        }
-
-        public class MinimizedWindow : MarshalByRefObject
-        {
-            /// <summary>
-            /// Runs the window as Start.Main does with -minimize; after Load, asks its thread
-            /// whether the window shows or is on the taskbar.
-            /// </summary>
-            public bool ShownAfterLoad(string url)
-            {
-                UserInterface minimized = null;
-                ManualResetEvent loaded = new ManualResetEvent(false);
-                Thread thread = new Thread(() =>
-                {
-                    minimized = new UserInterface();
-                    minimized.StartupMinimized = true;
-                    minimized.SoapEndPoint = url;
-                    minimized.Load += (sender, e) => loaded.Set();
-                    Application.Run(minimized);
-                });
-                thread.SetApartmentState(ApartmentState.STA);
-                thread.IsBackground = true;
-                thread.Start();
-                if (!loaded.WaitOne(20000))
-                {
-                    throw new TimeoutException("loaded");
-                }
-                IAsyncResult answer = minimized.BeginInvoke(new Func<bool>(() => minimized.Visible || minimized.ShowInTaskbar));
-                if (!answer.AsyncWaitHandle.WaitOne(10000))
-                {
-                    throw new TimeoutException("window thread blocked");
-                }
-                return (bool)minimized.EndInvoke(answer);
-            }
+            UserInterface window = MainWindow.Window;
+            Assert.True(MainWindow.StartedHidden);
+            Assert.True(MainWindow.OnUi(() => window.Visible));
         }
 
         static OptionUI Options()
