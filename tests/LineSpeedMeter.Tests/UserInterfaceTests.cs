@@ -434,7 +434,9 @@ namespace LineSpeedMeter.Tests
                 {
                     seen[form.GetType().Name] = form;
                 }
-                if (seen.ContainsKey(typeName) && seen[typeName].Visible)
+                // Mono records the handle's thread only after Load, and a form shown again gets its
+                // new handle after it is Visible; until then Invoke would not marshal.
+                if (seen.ContainsKey(typeName) && seen[typeName].Visible && seen[typeName].IsHandleCreated && seen[typeName].InvokeRequired)
                 {
                     return seen[typeName];
                 }
