@@ -103,10 +103,8 @@ namespace LineSpeedMeter.Tests
         public void SetupWizardGoesThroughItsStepsInOrder()
         {
             MethodInfo wizard = typeof(UserInterface).Assembly.GetType("SyroDor.LineSpeedMeter.Start").GetMethod("NewUserSetupWizard", BindingFlags.Static | BindingFlags.NonPublic);
-            bool completed = false;
-            Thread thread = new Thread(() => completed = (bool)wizard.Invoke(null, null));
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
+            // On the one window thread, as Start.Main runs the wizard before the main window.
+            IAsyncResult run = MainWindow.Window.BeginInvoke(new Func<object>(() => wizard.Invoke(null, null)));
 
             string[] steps = { "StartupWizard1", "StartupWizard2", "StartupWizard1", "StartupWizard2", "StartupWizard3" };
             string[] buttons = { "cmdNext", "cmdBack", "cmdNext", "cmdNext", "cmdNext" };
@@ -128,8 +126,8 @@ namespace LineSpeedMeter.Tests
                     Thread.Sleep(50);
                 }
             }
-            Assert.True(thread.Join(20000));
-            Assert.True(completed);
+            Assert.True(run.AsyncWaitHandle.WaitOne(20000));
+            Assert.True((bool)MainWindow.Window.EndInvoke(run));
             Assert.Equal("2010-1-2-3-4-5-6-7", TestingEngine.Instance.LineSpeedMeterUserId);
         }
 
