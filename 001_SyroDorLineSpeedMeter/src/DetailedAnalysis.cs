@@ -30,22 +30,22 @@ namespace SyroDor.LineSpeedMeter
             if (!File.Exists(filename))
                 return null;
 
-            Stream openFileStream = File.Open(filename, FileMode.Open);
-            System.Runtime.Serialization.Formatters.Binary.BinaryFormatter deserializer = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-            deserializer.Binder = new ResultsBinder();
-            TestResults testResults = (TestResults)deserializer.Deserialize(openFileStream);
-            openFileStream.Close();
-
-            return testResults;
+            using (Stream openFileStream = File.Open(filename, FileMode.Open))
+            {
+                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter deserializer = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                deserializer.Binder = new ResultsBinder();
+                return (TestResults)deserializer.Deserialize(openFileStream);
+            }
         }
 
         private static void Save(TestResults testResults)
         {
             string filename = GetStoreFile();
-            Stream SaveFileStream = File.Open(filename, FileMode.Create);
-            System.Runtime.Serialization.Formatters.Binary.BinaryFormatter serializer = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-            serializer.Serialize(SaveFileStream, testResults);
-            SaveFileStream.Close();
+            using (Stream SaveFileStream = File.Open(filename, FileMode.Create))
+            {
+                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter serializer = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                serializer.Serialize(SaveFileStream, testResults);
+            }
         }
 
         internal static string GetStorePath()
@@ -94,9 +94,9 @@ namespace SyroDor.LineSpeedMeter
             /*Remove any filenames which don't have the right structure or don't have a DateTime component which can be parsed*/
             for (int i = 0; i < tempDates.Length; i++)
             {
-                // Skips paths with no space anywhere in them; a name without the "Results
-                // <ticks>.dat" shape fails the TryParse below instead.
-                if (-1 == files[i].IndexOf(' '))
+                // Skips names with no space in them; a name without the "Results <ticks>.dat"
+                // shape fails the TryParse below instead.
+                if (-1 == Path.GetFileName(files[i]).IndexOf(' '))
                     continue;
                 string[] timestampSplit = Path.GetFileName(files[i]).Split(new char[] { ' ', '.' }); //{Results, 837465539568,dat}
 
@@ -146,10 +146,11 @@ namespace SyroDor.LineSpeedMeter
         #region Class ResultsBinder
 
         /// <summary>
-        /// Limits what BinaryFormatter may create when reading results files back to this
-        /// assembly's types and a few simple value types.
+        /// Limits what BinaryFormatter may create when reading results files and the data store
+        /// back to this assembly's types, a few simple value types and the collections the store
+        /// holds.
         /// </summary>
-        private sealed class ResultsBinder : SerializationBinder
+        internal sealed class ResultsBinder : SerializationBinder
         {
             public override Type BindToType(string assemblyName, string typeName)
             {
@@ -172,8 +173,10 @@ namespace SyroDor.LineSpeedMeter
                 if (type.Assembly == typeof(DetailedAnalysis).Assembly)
                     return true;
 
-                return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(DateTime)
-                    || type == typeof(decimal) || type == typeof(TimeSpan) || type == typeof(Guid);
+                // An interface names only a member's declared type; no object of it can be made.
+                return type.IsPrimitive || type.IsEnum || type.IsInterface || type == typeof(string) || type == typeof(DateTime)
+                    || type == typeof(decimal) || type == typeof(TimeSpan) || type == typeof(Guid)
+                    || type == typeof(System.Collections.Hashtable) || type == typeof(System.Collections.Generic.List<int>) || type == typeof(int?);
             }
         }
 
@@ -239,10 +242,10 @@ namespace SyroDor.LineSpeedMeter
             SpeedResult[][] allResults = new SpeedResult[AllHistory.Length][];
             for (int i = 0; i < AllHistory.Length; i++)
             {
-                // Load can return null for a file removed since GetAllHistory ran, so record is
-                // null in that case.
+                // Load can return null for a file removed since GetAllHistory ran, and that run's
+                // entry is then null.
                 TestResults record = Load(AllHistory[i]);
-                allResults[i] = record.DownloadResults;
+                allResults[i] = record == null ? null : record.DownloadResults;
             }
 
             return allResults;
@@ -258,7 +261,7 @@ namespace SyroDor.LineSpeedMeter
             for (int i = 0; i < AllHistory.Length; i++)
             {
                 TestResults record = Load(AllHistory[i]);
-                allResults[i] = record.UploadResults;
+                allResults[i] = record == null ? null : record.UploadResults;
             }
 
             return allResults;
@@ -274,7 +277,7 @@ namespace SyroDor.LineSpeedMeter
             for (int i = 0; i < AllHistory.Length; i++)
             {
                 TestResults record = Load(AllHistory[i]);
-                allResults[i] = record.ParallelDownloadResults;
+                allResults[i] = record == null ? null : record.ParallelDownloadResults;
             }
 
             return allResults;
@@ -290,7 +293,7 @@ namespace SyroDor.LineSpeedMeter
             for (int i = 0; i < AllHistory.Length; i++)
             {
                 TestResults record = Load(AllHistory[i]);
-                allResults[i] = record.ParallelUploadResults;
+                allResults[i] = record == null ? null : record.ParallelUploadResults;
             }
 
             return allResults;

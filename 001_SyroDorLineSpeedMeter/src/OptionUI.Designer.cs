@@ -302,7 +302,7 @@ namespace SyroDor.LineSpeedMeter
             // txtProxyPort
             // 
             txtProxyPort.Location = new System.Drawing.Point(137, 79);
-            txtProxyPort.Maximum = new decimal(new int[] { 65536, 0, 0, 0 });
+            txtProxyPort.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
             txtProxyPort.Name = "txtProxyPort";
             txtProxyPort.Size = new System.Drawing.Size(73, 20);
             txtProxyPort.TabIndex = 4;

@@ -454,9 +454,8 @@ namespace SyroDor.LineSpeedMeter
                 this.lstLog.Items.RemoveAt(0);
             }
 
-            // "hh" is a 12-hour clock with no AM or PM marker, so 13:05 and 01:05 look the same in
-            // the log.
-            this.lstLog.Items.Add(DateTime.Now.ToString("hh:mm:ss.fff") + ": " + e.Message);
+            // "HH" is a 24-hour clock, so 13:05 and 01:05 differ in the log.
+            this.lstLog.Items.Add(DateTime.Now.ToString("HH:mm:ss.fff") + ": " + e.Message);
             // Selecting the last item scrolls the list to the newest entry.
             this.lstLog.SelectedIndex = this.lstLog.Items.Count - 1;
         }
@@ -698,9 +697,9 @@ namespace SyroDor.LineSpeedMeter
             this.txtBrowser.Enabled = false;
             this.cmdSelectBrowser.Enabled = false;
             // This handler runs both when the option is selected and when it is cleared, including
-            // during SetupUI, so any change to the radio buttons resets the engine to let the
-            // operating system choose the browser.
-            TestingEngine.Instance.SetBrowser(true, string.Empty);
+            // during SetupUI; only selecting it lets the operating system choose the browser.
+            if (this.optOperatingSystem.Checked)
+                TestingEngine.Instance.SetBrowser(true, string.Empty);
         }
     }
 }

@@ -230,7 +230,7 @@ namespace SyroDor.LineSpeedMeter
                     {
                         if (parts[0] == @"Line Speed Meter V3.0\UI\Line Speed Meter Id" && parts[1].Trim().Length > 0)
                         {
-                            TestingEngine.Instance.LineSpeedMeterUserId = parts[1];
+                            TestingEngine.Instance.LineSpeedMeterUserId = parts[1].Trim();
                         }
                         if (parts[0] == @"Line Speed Meter V3.0\UI\Testing Regularity" && int.TryParse(parts[1], out int freq))
                         {

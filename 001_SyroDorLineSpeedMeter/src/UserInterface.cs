@@ -377,8 +377,8 @@ namespace SyroDor.LineSpeedMeter
 
 			this.panTestingFrequency.Visible = !TestingEngine.Instance.ServerControlledTestFrequency;
 
-			//move the testing frequency panel up to the button row if the run test and results buttons are disabled
-			if (TestingEngine.Instance.DisableManualTestButton && TestingEngine.Instance.DisableResultsPageButton)
+			//move the testing frequency panel up to the button row if the run test, results and profile buttons are disabled
+			if (TestingEngine.Instance.DisableManualTestButton && TestingEngine.Instance.DisableResultsPageButton && TestingEngine.Instance.DisableProfilePageButton)
 			{
 				panTestingFrequency.Top = cmdProfilePage.Top;
 			}
@@ -1091,6 +1091,7 @@ namespace SyroDor.LineSpeedMeter
 				// The value left by the earlier name is removed if present; a missing value does
 				// not throw.
 				currentUserKey.DeleteValue(AutoRunOldValueName, false);
+				currentUserKey.Close();
 			}
 		}
 

@@ -126,11 +126,10 @@ namespace SyroDor.LineSpeedMeter
             string backgroundFile = GetBackgroundFile();
             if (File.Exists(backgroundFile))
             {
-                // The stream is closed right after decoding, so the file is not held open while
-                // the bitmap is in use.
-                FileStream stream = new FileStream(backgroundFile, FileMode.Open, FileAccess.Read);
+                // The bitmap keeps its stream for its lifetime, so it decodes from a copy in memory
+                // and the file is not held open while the bitmap is in use.
+                MemoryStream stream = new MemoryStream(File.ReadAllBytes(backgroundFile));
                 Bitmap backgroundImage = (Bitmap)Image.FromStream(stream);
-                stream.Close();
                 return backgroundImage;
             }
             else
@@ -159,6 +158,7 @@ namespace SyroDor.LineSpeedMeter
             // hash equals the default's.
             Image backgroundImage = GetBackgroundImage();
             byte[] image = ConvertImageToByteArray(backgroundImage);
+            backgroundImage.Dispose();
             byte[] md5HashGenerated = md5.ComputeHash(image);
             return md5HashGenerated;
         }
@@ -169,6 +169,7 @@ namespace SyroDor.LineSpeedMeter
             MD5 md5 = new MD5CryptoServiceProvider();
             Image backgroundImage = GetDefaultBackgroundImage();
             byte[] image = ConvertImageToByteArray(backgroundImage);
+            backgroundImage.Dispose();
             byte[] md5HashGenerated = md5.ComputeHash(image);
             return md5HashGenerated;
         }
@@ -191,14 +192,15 @@ namespace SyroDor.LineSpeedMeter
             try
             {
                 TestingEngine.WaitForConnection();
-                WebClient Client = new WebClient();
-
-                // Need to write to a temp file otherwise we 
-                // lose the original one.
-                string backgroundTempFile = GetTempBackgroundFile();
-                // Downloading to a temp file keeps the current image intact if the download fails
-                // part way.
-                Client.DownloadFile(downloadUri, backgroundTempFile);
+                using (WebClient Client = new WebClient())
+                {
+                    // Need to write to a temp file otherwise we 
+                    // lose the original one.
+                    string backgroundTempFile = GetTempBackgroundFile();
+                    // Downloading to a temp file keeps the current image intact if the download fails
+                    // part way.
+                    Client.DownloadFile(downloadUri, backgroundTempFile);
+                }
                 if (File.Exists(GetBackgroundFile()))
                 {
                     File.Delete(GetBackgroundFile());

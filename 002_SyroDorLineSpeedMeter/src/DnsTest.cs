@@ -51,9 +51,10 @@ namespace SyroDor.LineSpeedMeter
 				hasDnsSoapCallBeenMade = true;
 			}
 
-			if (dnsTestEnabled)
+			// With no domains yet from a server reply there is nothing to look up, and the call
+			// below asks for them again.
+			if (dnsTestEnabled && domains != null)
 			{
-				// domains must have been set by a server reply, otherwise this throws.
 				dnsResults = new DnsResult[domains.Length];
 				for (int domainCount = 0 ; domainCount < domains.Length ; domainCount++)
 				{
@@ -123,7 +124,7 @@ namespace SyroDor.LineSpeedMeter
 				// If the Dns doesn't work, an exception is thrown, so we won't get this far
 				// (The input search term might not be a domain name)
 				IPAddress[] ips = hostEntry.AddressList;
-				if (ips.Length >= 0)
+				if (ips.Length > 0)
 				{
 					dnsResult.successfulLookup = true;
 				}

@@ -42,7 +42,7 @@ namespace SyroDor.LineSpeedMeter
 			{
 				using (StreamWriter streamWriter = new StreamWriter(Path.Combine(Environment.CurrentDirectory, "Exceptions.txt"), true))
 				{
-					streamWriter.WriteLine(DateTime.Now.ToString("dd MMM yyyy hh:mm:ss.fff"));
+					streamWriter.WriteLine(DateTime.Now.ToString("dd MMM yyyy HH:mm:ss.fff"));
 					streamWriter.WriteLine(exp.ToString());
 					streamWriter.WriteLine("---");
 				}

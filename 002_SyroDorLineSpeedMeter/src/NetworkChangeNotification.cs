@@ -93,12 +93,12 @@ namespace SyroDor.LineSpeedMeter
                         Trace.WriteLine("Successful call home after IP address change");
                     }
                 }
-                catch (TargetInvocationException)
+                catch (Exception)
                 {
-                    // Maybe the web exception is wrapped in this TargetInvocationException.
+                    // The web exception may come wrapped in a TargetInvocationException or not;
+                    // either way nothing escapes this timer callback.
                     timer.Change(Constants.RetryAfterIPAddressChangeNotificationFailure, Constants.RetryAfterIPAddressChangeNotificationFailure);
                     // The timer now repeats at the retry period until a call returns parameters.
-                    // Other exception types escape this catch.
                     Trace.WriteLine(string.Format(
                         CultureInfo.InvariantCulture,
                         "IP address change soap call notification failed. Retrying in {0} secs",

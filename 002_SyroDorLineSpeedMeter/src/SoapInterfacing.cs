@@ -136,9 +136,9 @@ namespace SyroDor.LineSpeedMeter
 			// Need to md5 the hostinfo
 			System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
 			BinaryFormatter binaryFormatter = new BinaryFormatter();
-			// The stream is left at its end after serializing, so ComputeHash reads nothing and
-			// returns the hash of zero bytes.
 			binaryFormatter.Serialize(memoryStream, hostInfo);
+			// Rewound, so the hash is that of the serialized host info
+			memoryStream.Position = 0;
 			MD5CryptoServiceProvider md5Provider = new MD5CryptoServiceProvider();
 			byte[] md5 = md5Provider.ComputeHash(memoryStream);
 			memoryStream.Close();
@@ -153,8 +153,8 @@ namespace SyroDor.LineSpeedMeter
 			// Need to md5 the hostinfo
 			System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
 			BinaryFormatter binaryFormatter = new BinaryFormatter();
-			// The same end-of-stream position applies here.
 			binaryFormatter.Serialize(memoryStream, hostInfo);
+			memoryStream.Position = 0;
 			MD5CryptoServiceProvider md5Provider = new MD5CryptoServiceProvider();
 			byte[] md5 = md5Provider.ComputeHash(memoryStream);
 			memoryStream.Close();

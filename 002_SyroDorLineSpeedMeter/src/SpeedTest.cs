@@ -122,10 +122,8 @@ namespace SyroDor.LineSpeedMeter
 				DiskStore.Instance.HasVeryFirstTestBeenRun = true;
 			}
 
-			// These are set before the running check, so a rejected second call still overwrites
-			// the flags of the test in progress.
-			this.testCancelled = false;
-			this.manualSpeedTest = manualSpeedTest;
+			// The flags are set after the running check, so a rejected second call leaves those of
+			// the test in progress alone.
 			lock(this)
 			{
 				if (this.testRunning)
@@ -133,6 +131,8 @@ namespace SyroDor.LineSpeedMeter
 					throw new InvalidOperationException("The speed test is currently running. You cannot run the test again.");
 				}
 				this.testRunning = true;
+				this.testCancelled = false;
+				this.manualSpeedTest = manualSpeedTest;
 			}
 			
 			TestingEngine.Instance.OnTestStarted(EventArgs.Empty);
@@ -140,6 +140,7 @@ namespace SyroDor.LineSpeedMeter
 			// The first server call both returns the last cycle's results and loads the settings
 			// this cycle uses. When it fails or tests are disabled for the profile, the cycle ends
 			// without testing.
+			bool testsGoOn = false;
 			try
 			{
 				// Get the test settings from the server and record them
@@ -153,6 +154,7 @@ namespace SyroDor.LineSpeedMeter
 					uploadDownloadLatencyCompleted();
 					return;
 				}
+				testsGoOn = true;
 			}
 			catch(Exception)
 			{
@@ -162,9 +164,12 @@ namespace SyroDor.LineSpeedMeter
 			}
 			finally
 			{
-				// This clears testRunning even on the success path, so the rest of the cycle runs
-				// without the re-entry guard.
-				this.testRunning = false;
+				// The guard is cleared here only when the cycle ends here; otherwise the rest of the
+				// cycle keeps it until its own end.
+				if (!testsGoOn)
+				{
+					this.testRunning = false;
+				}
 			}
 
 			try
@@ -912,6 +917,7 @@ namespace SyroDor.LineSpeedMeter
 						timeA.status = (int) pingReply.Status;
 						timeA.timeMSecs = pingReply.RoundtripTime;
 					}
+					ping.Dispose();
 
 					latencyTiming.Add(timeA);
 				}

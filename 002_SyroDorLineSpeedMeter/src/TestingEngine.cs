@@ -18,7 +18,7 @@ namespace SyroDor.LineSpeedMeter
         /// <summary>
         /// Mutex to ensure that only one thread that uses the internet happens at one time (synchronous access to the internet).
         /// </summary>
-        static ManualResetEvent UsingInternetConnection = new ManualResetEvent(true);
+        static AutoResetEvent UsingInternetConnection = new AutoResetEvent(true);
 
         /// <summary>
         /// The soap end point; empty when the default is used.
@@ -1324,7 +1324,7 @@ namespace SyroDor.LineSpeedMeter
         /// </summary>
         public static void WaitForConnection()
         {
-            UsingInternetConnection.WaitOne(); // wait until we are allowed to continue here
+            UsingInternetConnection.WaitOne(); // wait until we are allowed to continue here; this lets one waiter through and closes the gate
             UsingInternetConnection.Reset();  // set that we are using the internet connection
         }
 

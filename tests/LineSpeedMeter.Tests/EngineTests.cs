@@ -1,14 +1,23 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Threading;
 using SyroDor.LineSpeedMeter;
 using SyroDor.LineSpeedMeter.LsmServer;
+using SyroDor.LineSpeedMeter.Store;
 using Xunit;
 
 namespace LineSpeedMeter.Tests
 {
     public class EngineTests
     {
+        /// <summary>
+        /// The MD5 of no bytes at all, as sent in SOAP.
+        /// </summary>
+        internal const string EmptyMd5 = "<md5>1B2M2Y8AsgTpgAmY7PhCfg==</md5>";
+
         [Fact]
         public void SoapProxySendsVersionAndTimingsAndReadsTestingParameters()
         {
@@ -43,10 +52,16 @@ namespace LineSpeedMeter.Tests
             using (SoapListener server = new SoapListener())
             {
                 TestingEngine.soapEndPoint = server.Url;
+                // As at start: the first status call gets no status, so there are no domains yet.
+                typeof(TestingEngine).Assembly.GetType("SyroDor.LineSpeedMeter.DnsTest").GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+                TestingEngine.Instance.PerformDNSTest();
+                Assert.Equal(2, server.Requests("GetDnsStatus").Count);
+
                 server.Dns = new DnsStatus();
                 server.Dns.dnsTestEnabled = true;
                 server.Dns.domains = new string[] { "localhost" };
                 server.Dns.dnsTestPeriodMSecs = 3600000;
+                TestingEngine.Instance.PerformDNSTest();
                 TestingEngine.Instance.PerformDNSTest();
 
                 System.Collections.Generic.List<string> requests = server.Requests("GetDnsStatus");
@@ -67,6 +82,99 @@ namespace LineSpeedMeter.Tests
 
                 MainWindow.RunSpeedTest();
                 Assert.Contains(marker, server.Requests("GetSpeedStatus")[0]);
+                // The host info is hashed, not an empty stream.
+                Assert.Contains("<md5>", server.Requests("GetSpeedStatus")[0]);
+                Assert.DoesNotContain(EmptyMd5, server.Requests("GetSpeedStatus")[0]);
+            }
+        }
+
+        [Fact]
+        public void DataStoreLoadsOnlyTheTypesAStoreHoldsAndKeepsALoadedStoreWhenNoBackupCanBeWritten()
+        {
+            MainWindow.ResetEngineState();
+            DiskStore store = DiskStore.Instance;
+            Metric metric = new Metric { MetricId = 3, Question = "Kept?" };
+            metric.Options.Add(new Option { OptionId = 31, Text = "Yes" });
+            store.Metrics = new MetricCollection { metric };
+            store.Messages = new MessageCollection { new SyroDor.LineSpeedMeter.Message { MessageId = 5, Text = "Kept" } };
+            store.ServerScheduledTestTimeOfDayMSecs = new[] { 3600000 };
+            store.ProxyPort = 3128;
+            store.SetCustomSetting("Kept", "yes");
+            MethodInfo load = typeof(DiskStore).GetMethod("Load", BindingFlags.Static | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            string backup = Path.Combine(DiskStore.GetStorePath(), "LastKnownGoodVersion.dat");
+            string foreign = Path.Combine(DiskStore.GetStorePath(), "Foreign.dat");
+            // The backup copy is refused, as for a user who may not write there: a folder stands
+            // where it goes, with one inside, since Mono copies onto a folder into it.
+            File.Delete(backup);
+            Directory.CreateDirectory(Path.Combine(backup, "LineSpeedMeter.dat"));
+            try
+            {
+                DiskStore loaded = (DiskStore)load.Invoke(null, null);
+                Assert.Equal("yes", loaded.GetCustomSetting("Kept"));
+                Assert.Equal(3128, loaded.ProxyPort);
+                Assert.Equal("Kept", loaded.Messages[0].Text);
+                Assert.Equal("Yes", loaded.Metrics[0].Options[0].Text);
+                Assert.Equal(new[] { 3600000 }, loaded.ServerScheduledTestTimeOfDayMSecs);
+
+                using (FileStream file = File.Create(foreign))
+                {
+                    new BinaryFormatter().Serialize(file, new System.Collections.Specialized.StringCollection { "not a store" });
+                }
+                Exception refused = Assert.Throws<TargetInvocationException>(() => typeof(DiskStore).GetMethod("Load", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(string) }, null)
+                    .Invoke(null, new object[] { foreign })).InnerException;
+                Assert.IsType<SerializationException>(refused.InnerException);
+            }
+            finally
+            {
+                Directory.Delete(backup, true);
+                File.Delete(foreign);
+                store.ProxyPort = null;
+                store.Metrics = new MetricCollection();
+                MainWindow.ResetEngineState();
+            }
+        }
+
+        [Fact]
+        public void InternetConnectionGateLetsOneWaitingWorkerThroughAtATime()
+        {
+            TestingEngine.WaitForConnection();
+            int through = 0;
+            for (int i = 0; i < 8; i++)
+            {
+                new Thread(() =>
+                {
+                    TestingEngine.WaitForConnection();
+                    Interlocked.Increment(ref through);
+                }) { IsBackground = true }.Start();
+            }
+            Thread.Sleep(500);
+            TestingEngine.FinishedWithConnection();
+            Thread.Sleep(500);
+            Assert.Equal(1, through);
+            for (int i = 2; i <= 8; i++)
+            {
+                TestingEngine.FinishedWithConnection();
+                MainWindow.WaitFor(() => through == i, "next worker through");
+            }
+            TestingEngine.FinishedWithConnection();
+        }
+
+        [Fact]
+        public void CallHomeAfterAnAddressChangeCatchesAFailedCall()
+        {
+            Type notification = typeof(TestingEngine).Assembly.GetType("SyroDor.LineSpeedMeter.NetworkChangeNotification");
+            Timer timer = (Timer)notification.GetField("timer", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            // A proxy server stored without a port makes the call fail before it is sent.
+            DiskStore.Instance.ProxyServer = "proxy.example";
+            DiskStore.Instance.ProxyPort = null;
+            try
+            {
+                notification.GetMethod("CallHome", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { null });
+            }
+            finally
+            {
+                timer.Change(Timeout.Infinite, Timeout.Infinite);
+                DiskStore.Instance.ProxyServer = string.Empty;
             }
         }
 

@@ -12,8 +12,8 @@ namespace LineSpeedMeter.Tests
 {
     /// <summary>
     /// Answers the client's SOAP calls on 127.0.0.1 and keeps the body of each request it got.
-    /// GetSpeedStatus gets Parameters, GetDnsStatus gets Dns; every other operation gets true (or
-    /// an empty result).
+    /// GetSpeedStatus gets Parameters, GetDnsStatus gets Dns (no status while it is null); every
+    /// other operation gets true (or an empty result).
     /// </summary>
     internal class SoapListener : IDisposable
     {
@@ -81,7 +81,11 @@ namespace LineSpeedMeter.Tests
                     {
                         result = Serialize(Dns, "GetDnsStatusResult");
                     }
-                    else if (operation == "GetDnsStatus" || operation == "GetPerceptionStatus")
+                    else if (operation == "GetDnsStatus")
+                    {
+                        result = string.Empty;
+                    }
+                    else if (operation == "GetPerceptionStatus")
                     {
                         result = "<" + operation + "Result />";
                     }

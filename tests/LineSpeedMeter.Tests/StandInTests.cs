@@ -39,8 +39,27 @@ namespace LineSpeedMeter.Tests
                     }
                 };
                 EventHandler<TestFinishedEventArgs> onFinished = (sender, e) => testFinished.Set();
+                // A second cycle asked for while this one transfers is refused.
+                Exception second = null;
+                bool secondAsked = false;
+                EventHandler<TestProgressEventArgs> onProgress = (sender, e) =>
+                {
+                    if (!secondAsked)
+                    {
+                        secondAsked = true;
+                        try
+                        {
+                            SpeedTest.Instance.RunTest(() => { }, true);
+                        }
+                        catch (Exception exception)
+                        {
+                            second = exception;
+                        }
+                    }
+                };
                 engine.LastSpeedResultsAvailable += onResults;
                 engine.TestFinished += onFinished;
+                engine.TestProgress += onProgress;
 
                 engine.StartEngine("http://127.0.0.1:" + port + "/LsmSoapApi.asmx");
                 engine.StartSpeedTest();
@@ -48,8 +67,10 @@ namespace LineSpeedMeter.Tests
                 testFinished.WaitOne(30000);
                 engine.LastSpeedResultsAvailable -= onResults;
                 engine.TestFinished -= onFinished;
+                engine.TestProgress -= onProgress;
 
                 Assert.True(arrived, "No speeds came back from the stand-in.");
+                Assert.IsType<InvalidOperationException>(second);
                 UserState user = standIn.Operations.User(id);
                 Assert.True(user.LastDownloadKBitsPerSec > 0);
                 Assert.True(user.LastUploadKBitsPerSec > 0);

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -80,8 +81,15 @@ namespace LineSpeedMeter.Tests
             metric.Options.Add(new Option { OptionId = 70, DisplayOrder = 1, Text = "Slow" });
             SyroDor.LineSpeedMeter.Store.DiskStore.Instance.Metrics = new MetricCollection { metric };
             SyroDor.LineSpeedMeter.Store.DiskStore.Instance.ShowPerceptionSurvey = true;
+            // While testing is disabled the survey that falls due stays hidden, and shows once
+            // testing is enabled again. It falls due twice: the first time, the window's new
+            // layout resizes it, which hides it again whatever the due event did.
+            TestingEngine.Instance.OnTestDisabledStatus(new TestDisabledStatusEventArgs(true));
             // As the scheduler raises it after a GetPerceptionStatus reply that makes a survey due.
             TestingEngine.Instance.OnPerceptionSurveyToBeCompleted(EventArgs.Empty);
+            TestingEngine.Instance.OnPerceptionSurveyToBeCompleted(EventArgs.Empty);
+            Assert.False(MainWindow.OnUi(() => panel.Visible));
+            TestingEngine.Instance.OnTestDisabledStatus(new TestDisabledStatusEventArgs(false));
             MainWindow.WaitFor(() => panel.Visible, "survey shown");
 
             MetricControl control = MainWindow.OnUi(() => (MetricControl)MainWindow.Child<Panel>(panel, "panContainer").Controls[0]);
@@ -186,6 +194,24 @@ namespace LineSpeedMeter.Tests
             Assert.Single(server.Requests("DisableTesting"));
             MainWindow.RunSpeedTest();
             MainWindow.WaitFor(() => !disabled.Visible, "testing enabled again by the server");
+
+            // A request that comes while testing is disabled shows, as it was asked, once testing
+            // is enabled again.
+            TestingEngine.Instance.OnTestDisabledStatus(new TestDisabledStatusEventArgs(true));
+            TestingEngine.Instance.OnConnectionProfileConfirmationAfterIPChangeRequired(new ConnectionProfileConfirmationRequiredEventArgs(true, "Office fibre", "Cafe wifi", false));
+            Assert.False(MainWindow.OnUi(() => panel.Visible));
+            TestingEngine.Instance.OnTestDisabledStatus(new TestDisabledStatusEventArgs(false));
+            MainWindow.WaitFor(() => panel.Visible, "confirmation after IP change shown again");
+            message = MainWindow.OnUi(() => MainWindow.Child<Label>(panel, "lblMessage").Text);
+            Assert.Contains("Office fibre", message);
+            Assert.Contains("Cafe wifi", message);
+            Assert.False(MainWindow.OnUi(() => MainWindow.Child<Button>(panel, "cmdUseExisting").Visible));
+            MainWindow.OnUi(() =>
+            {
+                MainWindow.Child<Button>(panel, "cmdNewProfile").PerformClick();
+                return 0;
+            });
+            MainWindow.WaitFor(() => !panel.Visible, "confirmation after IP change answered");
         }
 
         [Fact]
@@ -247,6 +273,15 @@ namespace LineSpeedMeter.Tests
 
                 System.Diagnostics.Trace.WriteLine("A line for the log tab");
                 MainWindow.WaitFor(() => MainWindow.Child<ListBox>(options, "lstLog").Items[MainWindow.Child<ListBox>(options, "lstLog").Items.Count - 1].ToString().EndsWith(": A line for the log tab"), "log line shown");
+
+                // Options shown again with a chosen browser keep it.
+                TestingEngine.Instance.SetBrowser(true, null);
+                OnOptionsTab("tabSettings", () => MainWindow.Child<Button>(options, "cmdCancel").PerformClick());
+                MainWindow.UseFakeBrowser();
+                OnOptionsTab("tabSettings", () => MainWindow.Child<Button>(options, "cmdCancel").PerformClick());
+                string browser = null;
+                Assert.False(TestingEngine.Instance.OperatingSystemChoosesBrowser(ref browser));
+                Assert.EndsWith("xdg-open", browser);
             }
             finally
             {
@@ -283,6 +318,9 @@ namespace LineSpeedMeter.Tests
             result.resultTimings[0].bytes = 2000000;
             result.resultTimings[0].timeIndexTicks = 9876543;
             DetailedAnalysis.SaveResults(new[] { result }, null, null, null);
+            // A listed run that is not there to load is left out.
+            string gone = Path.Combine(DetailedAnalysis.GetStorePath(), "Results 42.old");
+            File.WriteAllText(gone, string.Empty);
 
             bool loaded = false;
             foreach (SyroDor.LineSpeedMeter.LsmServer.SpeedResult[] run in DetailedAnalysis.GetDownloadResults())
@@ -297,7 +335,10 @@ namespace LineSpeedMeter.Tests
             // The Analysis tab offers the button once a test has succeeded with saved runs.
             MainWindow.RunSpeedTest();
             OnOptionsTab("tabAnalysis", () => MainWindow.Child<Button>(Options(), "cmdGoToDetailedAnalysis").PerformClick());
+            File.Delete(gone);
             Assert.Contains("<testGuid>" + result.testGuid + "</testGuid>", server.Requests("DetailedAnalysis")[0]);
+            Assert.Contains("<md5>", server.Requests("DetailedAnalysis")[0]);
+            Assert.DoesNotContain(EngineTests.EmptyMd5, server.Requests("DetailedAnalysis")[0]);
             Assert.Contains("Reason=DetailedAnalysis", MainWindow.OpenedPages(opened));
         }
 

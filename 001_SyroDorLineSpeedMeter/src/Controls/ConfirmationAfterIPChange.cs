@@ -18,6 +18,10 @@ namespace SyroDor.LineSpeedMeter.Controls
         /// which leaves 11 pixels.
         /// </summary>
         private bool connectionConfirmationRequired; const int ControlHeight = 345;
+        /// <summary>
+        /// The engine's last request, shown again when the testing-disabled panel is hidden.
+        /// </summary>
+        private ConnectionProfileConfirmationRequiredEventArgs lastRequest = new ConnectionProfileConfirmationRequiredEventArgs(false, string.Empty, string.Empty, true);
 
         private IContainer components = null;
         private Label lblMessage;
@@ -63,7 +67,7 @@ namespace SyroDor.LineSpeedMeter.Controls
                 return;
             }
             // Re-evaluates visibility whenever the testing-disabled panel is shown or hidden.
-            this.SetupUI(false, string.Empty, string.Empty, true);
+            this.SetupUI(false, this.lastRequest.CurrentProfileDescription, this.lastRequest.NewProfileDescription, this.lastRequest.ShowUseExistingButtons);
         }
 
         private void SetupText()
@@ -146,6 +150,7 @@ namespace SyroDor.LineSpeedMeter.Controls
             }
 
             // A request without intervention hides the panel and withdraws any earlier request.
+            this.lastRequest = e;
             this.SetupUI(false, e.CurrentProfileDescription, e.NewProfileDescription,e.ShowUseExistingButtons);
         }
 

@@ -111,6 +111,8 @@ namespace SyroDor.LineSpeedMeter.Controls
     {
       // Clearing first stops metric controls from piling up when this runs again on a later
       // PerceptionSurveyToBeCompleted event.
+      for (int i = panContainer.Controls.Count - 1; i >= 0; i--)
+        panContainer.Controls[i].Dispose();
       panContainer.Controls.Clear();
 
       if (TestingEngine.Instance.IsPerceptionSurveyToBeCompleted)
@@ -123,15 +125,16 @@ namespace SyroDor.LineSpeedMeter.Controls
           MetricControl metricControl = new MetricControl(metric);
           panContainer.Controls.Add(metricControl);
           metricControl.Visible = true;
-          // Width and Left are set after the control is added. The Right anchor then keeps its
-          // 10-pixel inset as the panel resizes.
-          metricControl.Width = panContainer.Width - 10;
+          // Width and Left are set after the control is added, 10 pixels in from each side. The
+          // Right anchor then keeps the right inset as the panel resizes.
+          metricControl.Width = panContainer.Width - 20;
           metricControl.Left = 10;
           metricControl.Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right;
         }
 
         SetupUI();
-        Visible = true;
+        // While testing is disabled the survey stays hidden, as SetupUI left it.
+        Visible = testingDisabled == null || !testingDisabled.Visible;
       }
       else
       {
@@ -354,6 +357,13 @@ namespace SyroDor.LineSpeedMeter.Controls
       if (disposing && components != null)
       {
         components.Dispose();
+      }
+      if (disposing)
+      {
+        // The engine and the testing-disabled control outlive this control.
+        TestingEngine.Instance.PerceptionSurveyToBeCompleted -= new EventHandler(PerceptionSurveyToBeCompleted);
+        TestingEngine.Instance.SavePerceptionResultsCompleted -= new EventHandler<SavePerceptionResultsCompletedEventArgs>(SavePerceptionResultsCompleted);
+        testingDisabled.VisibleChanged -= new EventHandler(testingDisabled_VisibleChanged);
       }
       base.Dispose(disposing);
     }

@@ -25,6 +25,11 @@ namespace SyroDor.LineSpeedMeter.Controls
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                // The engine outlives this control.
+                TestingEngine.Instance.TestDisabledStatus -= TestDisabledStatus;
+            }
             base.Dispose(disposing);
         }
 

@@ -385,10 +385,12 @@ namespace SyroDor.LineSpeedMeter.StartWizard
                 {
                     // load up text box and clean if needed
                     txtLineSpeedUserId.Text = Clipboard.GetText();
+                    // Taken once: later ticks leave the box alone until the clipboard changes again,
+                    // so the user can still edit the id.
+                    initialClipboard = Clipboard.GetText();
                     // Validation ran on the raw clipboard text. Line breaks are removed here
                     // because the box is single line, and TextChanged validates again on the
-                    // cleaned text. While the clipboard keeps a new valid id, every tick writes it
-                    // again over anything typed.
+                    // cleaned text.
                     txtLineSpeedUserId.Text = txtLineSpeedUserId.Text.Replace("\r", "").Replace("\n", "");
                 }
             }
@@ -407,7 +409,7 @@ namespace SyroDor.LineSpeedMeter.StartWizard
                 // Stops clipboard polling once the close is allowed to go ahead.
                 tmrCheckClipboard.Enabled = false;
             }
-            else
+            else if (e.CloseReason != CloseReason.WindowsShutDown)
             {
                 e.Cancel = true;
             }

@@ -228,8 +228,8 @@ namespace SyroDor.LineSpeedMeter.StartWizard
         private void Upgrade_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Any close not flagged by OK or a confirmed Cancel is refused, so the form can only
-            // end through those two buttons.
-            if (!closeRequested)
+            // end through those two buttons or a logoff or shutdown.
+            if (!closeRequested && e.CloseReason != CloseReason.WindowsShutDown)
                 e.Cancel = true;
         }
     }

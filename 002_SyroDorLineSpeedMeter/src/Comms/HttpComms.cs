@@ -861,12 +861,11 @@ namespace SyroDor.LineSpeedMeter.Comms {
 				connectionFailed = false;
 					
 				// With a proxy set, the connection goes to the proxy, and the request text must be
-				// written for a proxy; without one, the target host is always reached on port 80,
-				// whatever port the URI gives.
+				// written for a proxy; without one, the target host is reached on the URI's port.
 				if (!string.IsNullOrEmpty(proxyServer))
 					tcpClient.BeginConnect(proxyServer, proxyPort, new AsyncCallback(ConnectionEstablished), null);
 				else
-					tcpClient.BeginConnect(uri.Host, DEFAULT_WEB_PORT, new AsyncCallback(ConnectionEstablished), null);
+					tcpClient.BeginConnect(uri.Host, uri.Port, new AsyncCallback(ConnectionEstablished), null);
 					
 				// A signal can come from success or from a failed EndConnect; connectionFailed
 				// tells them apart, and the failure has already been raised as an error, so only a
@@ -995,7 +994,7 @@ namespace SyroDor.LineSpeedMeter.Comms {
 		}
            
 		/// <summary>
-		/// Only the client and the read event are released here.
+		/// The client and the wait events are released here.
 		/// </summary>
 		protected virtual void Dispose(bool disposing) {
 			if (disposing) {
@@ -1003,6 +1002,10 @@ namespace SyroDor.LineSpeedMeter.Comms {
 					tcpClient.Close();
 				if (waitForReadToComplete != null)
 					waitForReadToComplete.Close();
+				if (waitForSendToComplete != null)
+					waitForSendToComplete.Close();
+				if (waitForConnection != null)
+					waitForConnection.Close();
 			}
 		}
 	}

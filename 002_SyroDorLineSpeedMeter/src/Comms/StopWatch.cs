@@ -26,8 +26,8 @@ namespace SyroDor.LineSpeedMeter.Comms
 				throw (new InvalidOperationException("The stop watch is currently running and cannot be restarted unless it is stopped."));
 			}
 
-			// Start the clock
-			stopWatch.Start();
+			// Start the clock from zero, so Stop returns the time of this run alone
+			stopWatch.Restart();
 			stopWatchRunning = true;
 		}
 

@@ -57,17 +57,16 @@ namespace SyroDor.LineSpeedMeter.Comms
 		/// <param name="stringLength">The length of the string to return</param>
 		public static string GetRandomString(int stringLength)
 		{
-			if (stringLength > RandomDataPoolSize)
-			{
-				// The pool grows to fit the largest request seen and never shrinks back. It is
-				// written outside the lock.
-				RandomDataPoolSize = stringLength;
-			}
-
 			try
 			{
 				lock (randomDataLock)
 				{
+					if (stringLength > RandomDataPoolSize)
+					{
+						// The pool grows to fit the largest request seen and never shrinks back.
+						RandomDataPoolSize = stringLength;
+					}
+
 					if (String.IsNullOrEmpty(randomData) || randomData.Length < stringLength)
 					{
 						GenerateRandomStringPool();

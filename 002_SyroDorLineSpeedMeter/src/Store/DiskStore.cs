@@ -373,7 +373,11 @@ namespace SyroDor.LineSpeedMeter.Store
 			if (File.Exists(storePath)) {
 				try {
 					DiskStore result = Load(storePath);
-					CreateBackupFile();
+					try {
+						CreateBackupFile();
+					} catch {
+						// The store itself loaded; a backup that cannot be written keeps the older one
+					}
 					return result;
 				} catch {
 					// Something wrong trying to load the main store, see if we can reload the backup
@@ -397,11 +401,12 @@ namespace SyroDor.LineSpeedMeter.Store
 		{
 			try {
 				if (File.Exists(filename)) {
-					Stream stream = File.Open(filename, FileMode.Open, FileAccess.Read);
-					BinaryFormatter formatter = new BinaryFormatter();
-					DiskStore result = (DiskStore)formatter.Deserialize(stream);
-					stream.Close();
-					return result;
+					using (Stream stream = File.Open(filename, FileMode.Open, FileAccess.Read)) {
+						BinaryFormatter formatter = new BinaryFormatter();
+						// Only the types a store holds may be made from the file
+						formatter.Binder = new DetailedAnalysis.ResultsBinder();
+						return (DiskStore)formatter.Deserialize(stream);
+					}
 				}
 
 				return new DiskStore();
