@@ -1324,8 +1324,7 @@ namespace SyroDor.LineSpeedMeter
         /// </summary>
         public static void WaitForConnection()
         {
-            UsingInternetConnection.WaitOne(); // wait until we are allowed to continue here; this lets one waiter through and closes the gate
-            UsingInternetConnection.Reset();  // set that we are using the internet connection
+            UsingInternetConnection.WaitOne(); // wait until we are allowed to continue here; letting one waiter through sets that we are using the internet connection
         }
 
         /// <summary>

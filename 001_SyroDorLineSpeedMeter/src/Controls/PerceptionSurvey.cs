@@ -133,8 +133,10 @@ namespace SyroDor.LineSpeedMeter.Controls
         }
 
         SetupUI();
-        // While testing is disabled the survey stays hidden, as SetupUI left it.
-        Visible = testingDisabled == null || !testingDisabled.Visible;
+        // SetupUI shows or hides the survey while there is a testing-disabled control; it stays
+        // hidden while testing is disabled.
+        if (testingDisabled == null)
+          Visible = true;
       }
       else
       {

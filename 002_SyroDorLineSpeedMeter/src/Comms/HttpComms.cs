@@ -21,7 +21,6 @@ namespace SyroDor.LineSpeedMeter.Comms {
 		public delegate void PercentageCompleteEventHandler(object sender, int percentageComplete);
 		public delegate void ReceiveBodyEventHandler(object sender, byte[] data);
 
-		const int DEFAULT_WEB_PORT = 80;
 		const string HEADER_BODY_SEPARATOR = "\r\n\r\n";
 		const int DEFAULT_BUFFER_LENGTH = 100;
 		const int MaxReceiveWaitTime = 45000;
