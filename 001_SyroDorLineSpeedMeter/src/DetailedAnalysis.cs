@@ -23,7 +23,7 @@ namespace SyroDor.LineSpeedMeter
         
         private static TestResults Load(DateTime fileDate)
         {
-            string filename = string.Format("Results {0}.dat", fileDate.Ticks);
+            string filename = string.Format(Constants.ResultsFile, fileDate.Ticks);
             filename = Path.Combine(GetStorePath(), filename);
 
             // A file deleted since the history was listed yields null rather than an exception.
@@ -50,10 +50,9 @@ namespace SyroDor.LineSpeedMeter
 
         internal static string GetStorePath()
         {
-            string filelocation = string.Empty;
             string commonApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-            string path = Path.Combine(@"syroDor", Constants.DetailedResultsSubDirectory);
-            filelocation = Path.Combine(commonApplicationData, path);
+            string path = Path.Combine(Constants.StoreRootDirectory, Constants.DetailedResultsSubDirectory);
+            string filelocation = Path.Combine(commonApplicationData, path);
 
 
             // The folder is created on first use so every caller can list or write files without
@@ -69,7 +68,7 @@ namespace SyroDor.LineSpeedMeter
         {
             // File names carry DateTime.Now.Ticks; GetAllHistory parses this number back to list
             // and sort runs.
-            return Path.Combine(GetStorePath(), string.Format("Results {0}.dat", System.DateTime.Now.Ticks));
+            return Path.Combine(GetStorePath(), string.Format(Constants.ResultsFile, System.DateTime.Now.Ticks));
         }
 
         public static void DeleteAllHistory()
@@ -111,7 +110,6 @@ namespace SyroDor.LineSpeedMeter
                     // Save, Load and DeleteAllBut.
                     tempDates[tempFilesCounter] = new DateTime(fileTicks);
                     tempFilesCounter++;
-                    continue;
                 }
             }
 
@@ -137,7 +135,7 @@ namespace SyroDor.LineSpeedMeter
             // nothing is deleted; with 13 files and 10 kept, indexes 0 to 2 go.
             for (int i = 0; i < allHistory.Length - leaveRemaining; i++)
             {
-                string filename = string.Format("Results {0}.dat", allHistory[i].Ticks);
+                string filename = string.Format(Constants.ResultsFile, allHistory[i].Ticks);
                 filename = Path.Combine(GetStorePath(), filename);
                 File.Delete(filename);
             }

@@ -81,9 +81,6 @@ namespace SyroDor.LineSpeedMeter
                 lblInterferringProcess.Visible = false;
             }
 
-            // Assigned but never read; the description label already gets the same resource above.
-            string completedDescription = ResultsUI.ResultsRes.TestCompleted;
-
             string downloadSpeedString;
 
             if (!downloadSpeed.HasValue)

@@ -13,11 +13,12 @@ namespace SyroDor.LineSpeedMeter.Controls
     public class ConfirmationAfterIPChange : UserControl
     {
         private TestingDisabled testingDisabled;
+        private bool connectionConfirmationRequired;
         /// <summary>
         /// ControlHeight 345 fits the lowest button: cmdHelp at y 306 plus height 28 ends at 334,
         /// which leaves 11 pixels.
         /// </summary>
-        private bool connectionConfirmationRequired; const int ControlHeight = 345;
+        const int ControlHeight = 345;
         /// <summary>
         /// The engine's last request, shown again when the testing-disabled panel is hidden.
         /// </summary>
@@ -159,7 +160,7 @@ namespace SyroDor.LineSpeedMeter.Controls
             this.Height = ConfirmationAfterIPChange.ControlHeight;
         }
 
-        private void Message_Resize(object sender, EventArgs e)
+        private void ConfirmationAfterIPChange_Resize(object sender, EventArgs e)
         {
             this.SetupSize();
         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 using SyroDor.LineSpeedMeter.UI;
@@ -15,8 +14,6 @@ namespace SyroDor.LineSpeedMeter.Controls
     private const int EmptyHeight = 150;
     private const int Border = 20;
 
-    private StatusReportEventHandler statusReportHandler;
-    private EventHandler statusReportEndedHandler;
     private TestingDisabled testingDisabled;
 
     private IContainer components;
@@ -29,35 +26,8 @@ namespace SyroDor.LineSpeedMeter.Controls
     private Button cmdOK;
     private Label lblSurvey;
 
-    public event StatusReportEventHandler StatusReport
-    {
-      // Synchronized locks on this instance, so concurrent subscribe and unsubscribe calls cannot
-      // lose a handler.
-      [MethodImpl(MethodImplOptions.Synchronized)]
-      add
-      {
-        statusReportHandler += value;
-      }
-      [MethodImpl(MethodImplOptions.Synchronized)]
-      remove
-      {
-        statusReportHandler -= value;
-      }
-    }
-
-    public event EventHandler StatusReportEnded
-    {
-      [MethodImpl(MethodImplOptions.Synchronized)]
-      add
-      {
-        statusReportEndedHandler += value;
-      }
-      [MethodImpl(MethodImplOptions.Synchronized)]
-      remove
-      {
-        statusReportEndedHandler -= value;
-      }
-    }
+    public event StatusReportEventHandler StatusReport;
+    public event EventHandler StatusReportEnded;
 
     //*******************************************
     //*** Initializations                    ****
@@ -127,7 +97,7 @@ namespace SyroDor.LineSpeedMeter.Controls
           metricControl.Visible = true;
           // Width and Left are set after the control is added, 10 pixels in from each side. The
           // Right anchor then keeps the right inset as the panel resizes.
-          metricControl.Width = panContainer.Width - 20;
+          metricControl.Width = panContainer.Width - Border;
           metricControl.Left = 10;
           metricControl.Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right;
         }
@@ -205,16 +175,15 @@ namespace SyroDor.LineSpeedMeter.Controls
     #region Stuff re reporting status around this component
     protected void OnStatusReport(StatusReportEventArgs e)
     {
-      // Raised on the calling thread. Handlers added later in the same call are not seen, because
-      // the delegate is read once.
-      if (statusReportHandler != null)
-        statusReportHandler(this, e);
+      // Raised on the calling thread.
+      if (StatusReport != null)
+        StatusReport(this, e);
     }
 
     protected void OnStatusReportEnded(EventArgs e)
     {
-      if (statusReportEndedHandler != null)
-        statusReportEndedHandler(this, e);
+      if (StatusReportEnded != null)
+        StatusReportEnded(this, e);
     }
     #endregion
 
@@ -303,7 +272,7 @@ namespace SyroDor.LineSpeedMeter.Controls
       // modal message box blocks.
       OnStatusReportEnded(EventArgs.Empty);
 
-      if (e.CompletedSuccessfully == false)
+      if (!e.CompletedSuccessfully)
       {
         MessageBox.Show(UserInterfaceRes.CommsError,
           UserInterfaceRes.ApplicationName,

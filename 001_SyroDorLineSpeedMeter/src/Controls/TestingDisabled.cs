@@ -75,7 +75,7 @@ namespace SyroDor.LineSpeedMeter.Controls
             Height = ControlHeight;
         }
 
-        private void Message_Resize(object sender, EventArgs e)
+        private void TestingDisabled_Resize(object sender, EventArgs e)
         {
             SetupSize();
         }
