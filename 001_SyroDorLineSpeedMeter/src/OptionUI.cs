@@ -649,9 +649,7 @@ namespace SyroDor.LineSpeedMeter
         [SecurityPermission(SecurityAction.LinkDemand, Flags = SecurityPermissionFlag.UnmanagedCode)]
         public bool PreFilterMessage(ref System.Windows.Forms.Message m)
         {
-            const int WM_TEST = 29000;
-
-            if (m.Msg == WM_TEST)
+            if (m.Msg == UserInterface.ShutdownNowMessage)
             {
                 // The flag must be set before ExitProgram so that closing this form is not
                 // cancelled by Options_FormClosing.

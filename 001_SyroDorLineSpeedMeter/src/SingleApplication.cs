@@ -89,7 +89,7 @@ namespace SyroDor.LineSpeedMeter
 			if (WindowTitle == ApplicationTitle)
 			{
 				// Found
-				PostMessage(windowHandle, 0x7148, 0, 0);
+				PostMessage(windowHandle, UserInterface.ShutdownNowMessage, 0, 0);
 				return false;
 			}
 			return true;
@@ -102,14 +102,13 @@ namespace SyroDor.LineSpeedMeter
 			string strLoc = Assembly.GetExecutingAssembly().Location;
 			FileSystemInfo fileInfo = new FileInfo(strLoc);
 			string sExeName = fileInfo.Name;
-			bool bCreatedNew;
 
 			// The mutex is named after the executable file name, so copies started from different
 			// folders still share it. A renamed executable gets a separate mutex.
 			mutex = new Mutex(true, sExeName);
 			// A zero timeout makes this test return at once. Success means this process owns the
 			// mutex, so no other copy is running.
-			if (bCreatedNew = mutex.WaitOne(0, false))
+			if (mutex.WaitOne(0, false))
 			{
 				return false;
 			}

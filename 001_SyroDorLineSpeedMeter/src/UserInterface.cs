@@ -94,8 +94,8 @@ namespace SyroDor.LineSpeedMeter
 
 		#endregion
 
-		#region Form1 events
-		private void Form1_Load(object sender, System.EventArgs e)
+		#region UserInterface events
+		private void UserInterface_Load(object sender, System.EventArgs e)
 		{
 			try
 			{
@@ -305,7 +305,6 @@ namespace SyroDor.LineSpeedMeter
 		private void SetupUI()
 		{
 			int y = 0;
-			int c = 0;
 
 			foreach (UserControl control in this.panContainer.Controls)
 			{
@@ -315,7 +314,6 @@ namespace SyroDor.LineSpeedMeter
 					control.Left = 0;
 					control.Width = this.panContainer.Width;
 					y += control.Height + ControlSpacing;
-					c++;
 				}
 			}
 
@@ -323,10 +321,7 @@ namespace SyroDor.LineSpeedMeter
 			this.panContainer.Height = y - ControlSpacing;
 
 			//the total of the control heights might be negative because of the way the margings work
-			if (y > 0)
-				this.Height = EmptyHeight + y + this.panContactingServer.Height ;
-			else
-				this.Height = EmptyHeight + y + this.panContactingServer.Height;
+			this.Height = EmptyHeight + y + this.panContactingServer.Height;
 			
 			// The wider layout is used whenever at least one message control is visible.
 			if (y > 0)
@@ -868,15 +863,15 @@ namespace SyroDor.LineSpeedMeter
 			}
 			else
 			{
-				int tempInt;
+				int frequency;
 
 				// The engine's frequency is only written when the text differs from the current
 				// value, parses as an integer and lies in the same 1 to 48 range the control
 				// allows. Text typed outside that range, or text that is not a number, is ignored
 				// rather than saved.
 				if (TestingEngine.Instance.TestFrequency.ToString(CultureInfo.CurrentCulture) != this.txtTestFrequency.Text 
-					&& Int32.TryParse(this.txtTestFrequency.Text, out tempInt) 
-					&& tempInt >= 1 && tempInt <= 48 )
+					&& Int32.TryParse(this.txtTestFrequency.Text, out frequency) 
+					&& frequency >= 1 && frequency <= 48 )
 				{
 					TestingEngine.Instance.TestFrequency = Int32.Parse(this.txtTestFrequency.Text, CultureInfo.CurrentCulture);
 				}
@@ -1084,26 +1079,26 @@ namespace SyroDor.LineSpeedMeter
 			Registry.SetValue(AutoRunRoot + @"\" + AutoRunKey, AutoRunValueName , GetApplicationFileName() + " -minimize", RegistryValueKind.String);
 
 			//clean up old version
-			RegistryKey currentUserKey = Registry.LocalMachine.OpenSubKey(AutoRunKey, true);
+			RegistryKey runKey = Registry.LocalMachine.OpenSubKey(AutoRunKey, true);
 
-			if (currentUserKey != null) 
+			if (runKey != null) 
 			{
 				// The value left by the earlier name is removed if present; a missing value does
 				// not throw.
-				currentUserKey.DeleteValue(AutoRunOldValueName, false);
-				currentUserKey.Close();
+				runKey.DeleteValue(AutoRunOldValueName, false);
+				runKey.Close();
 			}
 		}
 
 		internal static void UninstallAutoStart()
 		{
-			RegistryKey currentUserKey = Registry.LocalMachine.OpenSubKey(AutoRunKey, true);
+			RegistryKey runKey = Registry.LocalMachine.OpenSubKey(AutoRunKey, true);
 
-			if (currentUserKey != null) 
+			if (runKey != null) 
 			{
 				// Throws if the value is missing, because the overload that ignores missing values
 				// is not used.
-				currentUserKey.DeleteValue(AutoRunValueName);
+				runKey.DeleteValue(AutoRunValueName);
 			}
 
 		}
@@ -1112,11 +1107,11 @@ namespace SyroDor.LineSpeedMeter
 		{
 			get
 			{
-				RegistryKey currentUserKey = Registry.LocalMachine.OpenSubKey(AutoRunKey, false);
+				RegistryKey runKey = Registry.LocalMachine.OpenSubKey(AutoRunKey, false);
 
-				if (currentUserKey != null) 
+				if (runKey != null) 
 				{
-					if (currentUserKey.GetValue(AutoRunValueName, null) != null)
+					if (runKey.GetValue(AutoRunValueName, null) != null)
 					{
 						return true; 
 					}
@@ -1640,7 +1635,7 @@ namespace SyroDor.LineSpeedMeter
 			this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
 			this.Text = "[[Line Speed Meter]]";
 			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.UserInterface_FormClosing);
-			this.Load += new System.EventHandler(this.Form1_Load);
+			this.Load += new System.EventHandler(this.UserInterface_Load);
 			((System.ComponentModel.ISupportInitialize)(this.txtTestFrequency)).EndInit();
 			this.sysTrayMenu.ResumeLayout(false);
 			this.panTimeUntilNextTest.ResumeLayout(false);
