@@ -117,7 +117,7 @@ namespace SyroDor.LineSpeedMeter.StartWizard
             this.lblPrivacyPolicy.BackColor = System.Drawing.Color.Transparent;
             this.lblPrivacyPolicy.Location = new System.Drawing.Point(387, 312);
             this.lblPrivacyPolicy.Name = "lblPrivacyPolicy";
-            this.lblPrivacyPolicy.Size = new System.Drawing.Size(0x63, 13);
+            this.lblPrivacyPolicy.Size = new System.Drawing.Size(99, 13);
             this.lblPrivacyPolicy.TabIndex = 2;
             this.lblPrivacyPolicy.TabStop = true;
             this.lblPrivacyPolicy.Text = "[[[Privacy policy...]]]";
@@ -127,17 +127,17 @@ namespace SyroDor.LineSpeedMeter.StartWizard
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.lblStep3Message.BackColor = System.Drawing.Color.Transparent;
             this.lblStep3Message.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
-            this.lblStep3Message.Location = new System.Drawing.Point(12, 0x71);
+            this.lblStep3Message.Location = new System.Drawing.Point(12, 113);
             this.lblStep3Message.Name = "lblStep3Message";
-            this.lblStep3Message.Size = new System.Drawing.Size(0x1da, 0xa7);
+            this.lblStep3Message.Size = new System.Drawing.Size(474, 167);
             this.lblStep3Message.TabIndex = 1;
             this.lblStep3Message.Text = resources.GetString("lblStep3Message.Text");
             // pictureBox4
             this.pictureBox4.BackColor = System.Drawing.Color.Transparent;
             this.pictureBox4.Image = SyroDor.LineSpeedMeter.UI.UserInterfaceRes.LineSpeedMeterImage;
-            this.pictureBox4.Location = new System.Drawing.Point(0x10, 0x18);
+            this.pictureBox4.Location = new System.Drawing.Point(16, 24);
             this.pictureBox4.Name = "pictureBox4";
-            this.pictureBox4.Size = new System.Drawing.Size(0x1f, 0x1f);
+            this.pictureBox4.Size = new System.Drawing.Size(31, 31);
             this.pictureBox4.SizeMode = PictureBoxSizeMode.AutoSize;
             this.pictureBox4.TabIndex = 20;
             this.pictureBox4.TabStop = false;
@@ -205,7 +205,7 @@ namespace SyroDor.LineSpeedMeter.StartWizard
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackgroundImage = Properties.Resources.Results;
             this.BackgroundImageLayout = ImageLayout.Stretch;
-            this.ClientSize = new System.Drawing.Size(0x1f6, 0x18d);
+            this.ClientSize = new System.Drawing.Size(502, 397);
             this.ControlBox = false;
             this.Controls.Add(this.lblHeader);
             this.Controls.Add(this.cmdCancel);
