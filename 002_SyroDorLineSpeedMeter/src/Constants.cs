@@ -37,8 +37,8 @@ namespace SyroDor.LineSpeedMeter
 		internal static readonly TimeSpan DefaultPeriodUntilSubsequentDnsTest = new TimeSpan(0, 0, 10, 0);
 
 		internal static readonly TimeSpan DefaultPeriodAfterStartupFirstPerceptionCheck = new TimeSpan(0, 0, 30, 0);
-		internal static readonly TimeSpan DefaultPeriodOfSubsequentDnsTestMSecs = new TimeSpan(0, 0, 10, 0);
-		internal static readonly TimeSpan DefaultPeriodOfSubsequentPerceptionCheckMSecs = new TimeSpan(0, 24, 0, 0);
+		internal static readonly TimeSpan DefaultPeriodOfSubsequentDnsTest = new TimeSpan(0, 0, 10, 0);
+		internal static readonly TimeSpan DefaultPeriodOfSubsequentPerceptionCheck = new TimeSpan(0, 24, 0, 0);
 		/// <summary>
 		/// 86400000 ms. This fits in int, which is needed for timer periods.
 		/// </summary>

@@ -33,9 +33,9 @@ namespace SyroDor.LineSpeedMeter.Store
 		private long periodAfterStartupFirstPerceptionCheckMSecs =
 		   (long)Constants.DefaultPeriodAfterStartupFirstPerceptionCheck.TotalMilliseconds;
 		private long periodOfSubsequentDnsTestMSecs =
-		   (long)Constants.DefaultPeriodOfSubsequentDnsTestMSecs.TotalMilliseconds;
+		   (long)Constants.DefaultPeriodOfSubsequentDnsTest.TotalMilliseconds;
 		private long periodOfSubsequentPerceptionCheckMSecs =
-		   (long)Constants.DefaultPeriodOfSubsequentPerceptionCheckMSecs.TotalMilliseconds;
+		   (long)Constants.DefaultPeriodOfSubsequentPerceptionCheck.TotalMilliseconds;
 
 		private Version version;
 		private String windowTitle = String.Empty;
@@ -48,11 +48,11 @@ namespace SyroDor.LineSpeedMeter.Store
 		private bool showPerceptionSurvey = false;
 		private List<int> serverScheduledTestTimeOfDayMSecs = new List<int>();
 		private MetricCollection metrics = new MetricCollection();
-		private int testFrequency = 12;
+		private int testFrequency = Constants.DefaultTestFrequency;
 		private String nameOfIspAndTechnology = String.Empty;
-		private int soapTimeoutPeriodMSecs = 20000;
-		private int soapRetryCount = 2;
-		private int soapRetryWaitPeriodMSecs = 500;
+		private int soapTimeoutPeriodMSecs = Constants.SoapTimeoutPeriodMSec;
+		private int soapRetryCount = Constants.SoapRetryCount;
+		private int soapRetryWaitPeriodMSecs = Constants.SoapRetryWaitPeriodMSec;
 		private String newVersionMessage = String.Empty;
 		private String newVersionDownloadUri = String.Empty;
 		private bool requestPeriodicConnectionProfileConfirmation = false;
@@ -255,7 +255,7 @@ namespace SyroDor.LineSpeedMeter.Store
 
 		internal int SoapTimeoutPeriodMSecs
 		{
-			get { return (soapTimeoutPeriodMSecs == 0 ? 20000 : soapTimeoutPeriodMSecs); }
+			get { return (soapTimeoutPeriodMSecs == 0 ? Constants.SoapTimeoutPeriodMSec : soapTimeoutPeriodMSecs); }
 			set {
 				soapTimeoutPeriodMSecs = value;
 				ChangeMade();
@@ -384,8 +384,7 @@ namespace SyroDor.LineSpeedMeter.Store
 					String backupPath = GetStoreBackupFile();
 					if (File.Exists(backupPath)) {
 						try {
-							DiskStore result = Load(backupPath);
-							return result;
+							return Load(backupPath);
 						} catch (Exception e) {
 							throw new DiskStoreException("Could not load the data store file since both the main store and the backup are corrupted", e);
 						}
@@ -443,9 +442,9 @@ namespace SyroDor.LineSpeedMeter.Store
 		{
 			String storePath = String.Empty;
 			try {
-				String basedAppDataPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-				String subDir = Path.Combine("syroDor", "LineSpeedMeter");
-				storePath = Path.Combine(basedAppDataPath, subDir);
+				String commonAppDataPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+				String subDir = Path.Combine(Constants.StoreRootDirectory, Constants.StoreSubDirectory);
+				storePath = Path.Combine(commonAppDataPath, subDir);
 				if (!Directory.Exists(storePath)) {
 					Directory.CreateDirectory(storePath);
 				}
@@ -462,12 +461,12 @@ namespace SyroDor.LineSpeedMeter.Store
 
 		private static String GetStoreFile()
 		{
-			return Path.Combine(GetStorePath(), "LineSpeedMeter.dat");
+			return Path.Combine(GetStorePath(), Constants.StoreFileName);
 		}
 
 		private static String GetStoreBackupFile()
 		{
-			return Path.Combine(GetStorePath(), "LastKnownGoodVersion.dat");
+			return Path.Combine(GetStorePath(), Constants.StoreBackupFileName);
 		}
 
 		private static void CreateBackupFile()
