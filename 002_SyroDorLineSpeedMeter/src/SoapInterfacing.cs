@@ -230,7 +230,7 @@ namespace SyroDor.LineSpeedMeter
 				try
 				{
 					// If the person had decided to cancel, don't continue
-					if (testCancelled == true)
+					if (testCancelled)
 					{
 						// Setting count to the limit makes the catch's last-attempt check false,
 						// so no retry wait happens and the exception is rethrown.

@@ -6,9 +6,9 @@ namespace SyroDor.LineSpeedMeter.Comms
 	public class ConnectionEventArgs : CommsEventEventArgs
 	{
 		/// <summary>
-		/// The period argument is stored as the time index in ticks.
+		/// The time index is in ticks.
 		/// </summary>
-		public ConnectionEventArgs(CommsEventType type, long period, int eventNumber) : base(type, period, eventNumber)
+		public ConnectionEventArgs(CommsEventType type, long timeIndexTicks, int eventNumber) : base(type, timeIndexTicks, eventNumber)
 		{
 		}
 	}

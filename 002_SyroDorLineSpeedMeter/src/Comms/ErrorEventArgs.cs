@@ -11,7 +11,7 @@ namespace SyroDor.LineSpeedMeter.Comms
 		{
 		}
 
-		public ErrorEventArgs(CommsEventType type, long period, int eventNumber, Exception exception) : base(type, period, eventNumber)
+		public ErrorEventArgs(CommsEventType type, long timeIndexTicks, int eventNumber, Exception exception) : base(type, timeIndexTicks, eventNumber)
 		{
 			this.exception = exception;
 		}

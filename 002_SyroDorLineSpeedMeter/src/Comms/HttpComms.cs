@@ -39,7 +39,7 @@ namespace SyroDor.LineSpeedMeter.Comms {
 		TcpClient tcpClient;
 		NetworkStream stream;
 		StopWatch stopWatch;
-		ThreadPriority originalThreadPriority;
+		ThreadPriority threadPriority;
 		CommsEventCollection commsEventCollection;
 		bool alreadyUsed;
 		int eventNumber;
@@ -313,7 +313,7 @@ namespace SyroDor.LineSpeedMeter.Comms {
 				throw new InvalidOperationException("This class cannot be re-used. It must be destroyed after the test is complete.");
 
 			try {
-				this.originalThreadPriority = threadPriority;
+				this.threadPriority = threadPriority;
 				alreadyUsed = true;
 
 				sendBytes = Encoding.UTF8.GetBytes(request);
@@ -342,7 +342,7 @@ namespace SyroDor.LineSpeedMeter.Comms {
 			
 			try {
 				
-				Thread.CurrentThread.Priority = originalThreadPriority;
+				Thread.CurrentThread.Priority = threadPriority;
 
 				tcpClient = new TcpClient();
 				
@@ -504,7 +504,7 @@ namespace SyroDor.LineSpeedMeter.Comms {
 
 		void SendAsync(IAsyncResult ar) {
 			try {
-				Thread.CurrentThread.Priority = originalThreadPriority;
+				Thread.CurrentThread.Priority = threadPriority;
 				
 				NetworkStream tempStream = (NetworkStream)ar.AsyncState;
 				tempStream.EndWrite(ar);
@@ -650,7 +650,7 @@ namespace SyroDor.LineSpeedMeter.Comms {
 		void ReadAsync(IAsyncResult ar) {
 		
 			try {
-				Thread.CurrentThread.Priority = originalThreadPriority;
+				Thread.CurrentThread.Priority = threadPriority;
 				int amountOfData;
 				NetworkStream tempStream;
 				

@@ -13,10 +13,10 @@ namespace SyroDor.LineSpeedMeter.Comms
 		}
 
 		/// <summary>
-		/// The period argument is the time index in ticks; bytesReceived is this read and
+		/// The time index is in ticks; bytesReceived is this read and
 		/// totalBytesReceived the running sum.
 		/// </summary>
-		public ReceiveEventArgs(CommsEventType type, long period, int eventNumber, int bytesReceived, int totalBytesReceived) : base(type, period, eventNumber)
+		public ReceiveEventArgs(CommsEventType type, long timeIndexTicks, int eventNumber, int bytesReceived, int totalBytesReceived) : base(type, timeIndexTicks, eventNumber)
 		{
 			this.bytesReceived = bytesReceived;
 			this.totalBytesReceived = totalBytesReceived;

@@ -13,10 +13,10 @@ namespace SyroDor.LineSpeedMeter.Comms
 		}
 
 		/// <summary>
-		/// The period argument is the time index in ticks; the two byte counts give progress, for
+		/// The time index is in ticks; the two byte counts give progress, for
 		/// example 512 of 2048.
 		/// </summary>
-		public SendEventArgs(CommsEventType type, long period, int eventNumber, int totalBytesSent, int totalBytesToBeSent) : base(type, period, eventNumber)
+		public SendEventArgs(CommsEventType type, long timeIndexTicks, int eventNumber, int totalBytesSent, int totalBytesToBeSent) : base(type, timeIndexTicks, eventNumber)
 		{
 			this.totalBytesSent = totalBytesSent;
 			this.totalBytesToBeSent = totalBytesToBeSent;

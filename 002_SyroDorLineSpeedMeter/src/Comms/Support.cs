@@ -137,8 +137,7 @@ namespace SyroDor.LineSpeedMeter.Comms
 			// The padding makes header + padding + CRLF come to exactly sizeOfPayload characters.
 			// For example, 1000 with a 200-character header gives 798 + 2. If the header is longer
 			// than sizeOfPayload - 2, the length is negative and the call throws.
-			string request = header + GetRandomString(sizeOfPayload - header.Length - 2) + "\r\n";
-			return request;
+			return header + GetRandomString(sizeOfPayload - header.Length - 2) + "\r\n";
 		}
 
 		/// <summary>
