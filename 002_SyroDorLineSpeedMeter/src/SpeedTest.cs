@@ -458,7 +458,7 @@ namespace SyroDor.LineSpeedMeter
 		/// </summary>
 		private string[] GetSuccessfulDownloadUris(SpeedResult[] downloadResults)
 		{
-			List<string> ss = new List<string>();
+			List<string> successfulUris = new List<string>();
 		
 			// downloadResults must be non-null here. Slots left null by a cancelled loop would
 			// throw on sr.resultTimings.
@@ -487,11 +487,11 @@ namespace SyroDor.LineSpeedMeter
 					// Only if first and finish were found
 					if (firstIndex > 0 && finishIndex > 0)
 					{
-						ss.Add(sr.resource);
+						successfulUris.Add(sr.resource);
 					}
 				}
 			}
-			return ss.ToArray();
+			return successfulUris.ToArray();
 		}
 
 
@@ -545,7 +545,7 @@ namespace SyroDor.LineSpeedMeter
 		/// </summary>
 		private string[] GetSuccessfulUploadUris(SpeedResult[] uploadResults)
 		{
-			List<string> ss = new List<string>();
+			List<string> successfulUris = new List<string>();
 		
 			foreach (SpeedResult sr in uploadResults)
 			{
@@ -572,11 +572,11 @@ namespace SyroDor.LineSpeedMeter
 					// Only if first and finish were found
 					if (firstIndex > 0 && finishIndex > 0)
 					{
-						ss.Add(sr.resource);
+						successfulUris.Add(sr.resource);
 					}
 				}
 			}
-			return ss.ToArray();
+			return successfulUris.ToArray();
 		}
 
 		private CommsEventCollection PerformDownloadSpeedTest(string downloadUri)
@@ -772,7 +772,7 @@ namespace SyroDor.LineSpeedMeter
 				for (int i = 0; i < this.durationOfParallelDownload / 1000; i++)
 				{
 					System.Threading.Thread.Sleep(1000);
-					RaiseProgress((int) (((double) (i + 1)) / ((double) (this.durationOfParallelDownload / 1000)) * (double) 100));
+					RaiseProgress((int) ((double) (i + 1) / (this.durationOfParallelDownload / 1000) * 100));
 					if (testCancelled)
 					{
 						break;
@@ -854,7 +854,7 @@ namespace SyroDor.LineSpeedMeter
 				for (int i = 0; i < this.durationOfParallelUpload / 1000; i++)
 				{
 					System.Threading.Thread.Sleep(1000);
-					RaiseProgress((int) (((double) (i + 1)) / ((double) (this.durationOfParallelUpload / 1000)) * (double) 100));
+					RaiseProgress((int) ((double) (i + 1) / (this.durationOfParallelUpload / 1000) * 100));
 					if (testCancelled)
 					{
 						break;
@@ -884,7 +884,7 @@ namespace SyroDor.LineSpeedMeter
 		/// Pings latencyHost latencyLookupCount times and records the status and round-trip time of
 		/// each ping. It returns null on exception.
 		/// </summary>
-		private LatencyResult PerformLatencyTest(string latencyHost, int testNumber, int totalTests)
+		private LatencyResult PerformLatencyTest(string latencyHost, int hostNumber, int hostCount)
 		{
 			try
 			{
@@ -898,28 +898,28 @@ namespace SyroDor.LineSpeedMeter
 				{
 					// Progress within this phase combines the host index and the ping index.
 					// Example: host 2 of 4, ping 1 of 3 gives 25 + 1/3*25, about 33%.
-					RaiseProgress((int) (((double) (testNumber - 1)) / ((double) totalTests) * (double) 100 + ((double) i) / ((double) latencyLookupCount) * ((double) 1 / ((double) totalTests)) * (double) 100));
+					RaiseProgress((int) ((double) (hostNumber - 1) / hostCount * 100 + (double) i / latencyLookupCount * (1.0 / hostCount) * 100));
 					Ping ping = new Ping();
 					IPAddress ipAddress = TestingEngine.GetIPAddress(latencyHost);
-					LatencyTiming timeA = new LatencyTiming();
+					LatencyTiming pingTiming = new LatencyTiming();
 					// If the name cannot be resolved to an address here, Ping is given the host
 					// name instead.
 					if (ipAddress == null)
 					{
 						PingReply pingReply = ping.Send(latencyHost, this.latencyTimeoutMSecs);
-						timeA.status = (int) pingReply.Status;
-						timeA.timeMSecs = pingReply.RoundtripTime;
+						pingTiming.status = (int) pingReply.Status;
+						pingTiming.timeMSecs = pingReply.RoundtripTime;
 					}
 					else
 					{
 						PingReply pingReply = ping.Send(ipAddress, this.latencyTimeoutMSecs);
 						
-						timeA.status = (int) pingReply.Status;
-						timeA.timeMSecs = pingReply.RoundtripTime;
+						pingTiming.status = (int) pingReply.Status;
+						pingTiming.timeMSecs = pingReply.RoundtripTime;
 					}
 					ping.Dispose();
 
-					latencyTiming.Add(timeA);
+					latencyTiming.Add(pingTiming);
 				}
 				latencyResult.latencyTiming = latencyTiming.ToArray();
 
@@ -948,7 +948,7 @@ namespace SyroDor.LineSpeedMeter
 			tpe.TestProgress = percentageCompleteOfTest;
 			// Overall progress is the completed phases plus this phase's share. Example: phase 3
 			// of 5 at 50% gives 40 + 10 = 50. totalTests of 0 divides by zero.
-			tpe.OverallProgress = (int) (((double) (this.currentTest - 1)) / ((double) this.totalTests) * (double) 100 + 1.0 / (double) this.totalTests * (double) percentageCompleteOfTest);
+			tpe.OverallProgress = (int) ((double) (this.currentTest - 1) / this.totalTests * 100 + 1.0 / this.totalTests * percentageCompleteOfTest);
 			tpe.Phase = this.currentTest;
 			tpe.TotalPhases = this.totalTests;
 			tpe.Message = string.Format(CultureInfo.CurrentCulture, SpeedTestRes.PhaseXofY, currentTest, totalTests);
@@ -1116,12 +1116,11 @@ namespace SyroDor.LineSpeedMeter
 				// B/s, 2400000 bit/s, 2400 kbit/s.
 				long timeMeasure = windowEnd - windowStart;
 
-				double dTime = (double) timeMeasure / (double) StopWatch.Frequency;
-				double avrRate = ((double) totalData) / (dTime);
-				double avSpeed = ((double) avrRate * 8);
-				double avrSpeedKb = ((double) avSpeed / 1000);
+				double dTime = (double) timeMeasure / StopWatch.Frequency;
+				double avrRate = (double) totalData / dTime;
+				double avSpeed = avrRate * 8;
 
-				return avrSpeedKb;
+				return avSpeed / 1000;
 			}
 			return 0;
 		}
@@ -1154,8 +1153,8 @@ namespace SyroDor.LineSpeedMeter
 		/// </summary>
 		private bool GetSpeedStatusSoapCall()
 		{
-			SoapInterfacing eiSoapInterfacing = new SoapInterfacing();
-			TestingParameters tp = eiSoapInterfacing.GetSpeedStatus(
+			SoapInterfacing si = new SoapInterfacing();
+			TestingParameters tp = si.GetSpeedStatus(
 				DiskStore.Instance.LineSpeedMeterUserId,
 				Version.GetCurrentVersionForLsmServer(),
 				downloadResults, 
@@ -1163,7 +1162,7 @@ namespace SyroDor.LineSpeedMeter
 				parallelDownloadResults,
 				parallelUploadResults, 
 				latencyResults,
-				ExceptionLogging.Instance.GetLastExceptions(10),
+				ExceptionLogging.Instance.GetLastExceptions(Constants.ExceptionsCountToTransmit),
 				InterferingProcesses.GetInterferingProcesses(interferingProcesses),
 				TestingEngine.GetHostInfo(),
 				!manualSpeedTest, true
@@ -1199,14 +1198,7 @@ namespace SyroDor.LineSpeedMeter
 				DiskStore.Instance.PeriodOfSubsequentDnsTestMSecs = tp.generalParameters.periodOfSubsequentDnsTestMSecs;
 				DiskStore.Instance.PeriodOfSubsequentPerceptionCheckMSecs = tp.generalParameters.periodOfSubsequentPerceptionCheckMSecs;
 				int[] previousTestTimeOfDayMSecs = DiskStore.Instance.ServerScheduledTestTimeOfDayMSecs;
-				if (tp.speedStatus.mSecsOfTestTimeDuringDay != null)
-				{
-					DiskStore.Instance.ServerScheduledTestTimeOfDayMSecs = tp.speedStatus.mSecsOfTestTimeDuringDay;
-				}
-				else
-				{
-					DiskStore.Instance.ServerScheduledTestTimeOfDayMSecs = null;
-				}
+				DiskStore.Instance.ServerScheduledTestTimeOfDayMSecs = tp.speedStatus.mSecsOfTestTimeDuringDay;
 				if (!System.Linq.Enumerable.SequenceEqual(previousTestTimeOfDayMSecs, DiskStore.Instance.ServerScheduledTestTimeOfDayMSecs))
 				{
 					TestingEngine.Instance.OnTestingScheduleChanged(EventArgs.Empty);
@@ -1338,11 +1330,11 @@ namespace SyroDor.LineSpeedMeter
 				foreach (SyroDor.LineSpeedMeter.LsmServer.Message m in messageInfo.messages)
 				{
 					bool alreadyReceived = false;
-					foreach (Message mm in DiskStore.Instance.Messages)
+					foreach (Message storedMessage in DiskStore.Instance.Messages)
 					{
-						if (mm.MessageId == m.MessageId)
+						if (storedMessage.MessageId == m.MessageId)
 						{
-							upMessages.Add(mm);
+							upMessages.Add(storedMessage);
 							alreadyReceived = true;
 						}
 					}

@@ -112,7 +112,7 @@ namespace SyroDor.LineSpeedMeter
 
         public void GoToGetNewUserAndProfilePage()
         {
-            string url = string.Format(System.Globalization.CultureInfo.InvariantCulture, "http://www.linetest.example/portal/LineSpeed/Wizard/?Reason=NewPofile");
+            string url = "http://www.linetest.example/portal/LineSpeed/Wizard/?Reason=NewPofile";
             if (System.Uri.IsWellFormedUriString(url, UriKind.Absolute))
             {
                 BrowserIF.LaunchBrowser(new Uri(url));
@@ -293,12 +293,11 @@ namespace SyroDor.LineSpeedMeter
             {
                 if (!this.ServerControlledTestFrequency)
                 {
-                    const int MillisecondsIn24Hours = 1000 * 60 * 60 * 24;
                     // The day is split evenly by the number of tests per day, using integer
                     // division. 4 tests per day gives 21,600,000 ms, which is 6 hours. A frequency
                     // of zero throws DivideByZeroException, so the stored frequency must be at
                     // least 1.
-                    int milliseconds = MillisecondsIn24Hours / DiskStore.Instance.TestFrequency;
+                    int milliseconds = Constants.MillisecondsIn24Hours / DiskStore.Instance.TestFrequency;
                     return new TimeSpan(0, 0, 0, 0, milliseconds);
                 }
                 return this.GetServerControlledTimeUntilNextTest();
@@ -481,7 +480,7 @@ namespace SyroDor.LineSpeedMeter
         {
             // Cancels the speed test, the DNS test and any SOAP calls in progress, in that order.
             SpeedTest.Instance.CancelSpeedTest();
-            DnsTest.Instance.CancelSpeedTest();
+            DnsTest.Instance.CancelDnsTest();
             SoapInterfacing.CancelSoapCalls();
         }
 
@@ -1252,8 +1251,7 @@ namespace SyroDor.LineSpeedMeter
                 if (networkInterface.OperationalStatus == OperationalStatus.Up)
                 {
                     IPInterfaceProperties ipproperties = networkInterface.GetIPProperties();
-                    GatewayIPAddressInformationCollection gateways2 = ipproperties.GatewayAddresses;
-                    foreach (GatewayIPAddressInformation address in gateways2)
+                    foreach (GatewayIPAddressInformation address in ipproperties.GatewayAddresses)
                     {
                         gateways.Add(address.Address);
                     }
