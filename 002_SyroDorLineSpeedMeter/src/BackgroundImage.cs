@@ -94,13 +94,13 @@ namespace SyroDor.LineSpeedMeter
                     // We have another image. We continue, download and use new image.
                     System.Diagnostics.Trace.WriteLine("Local and server MD5 hashes differ. Starting download of background");
                     
-                    ThreadStart threadStat = new ThreadStart(ImageDownloadThread);
+                    ThreadStart threadStart = new ThreadStart(ImageDownloadThread);
                     // At most one download runs at a time; a request arriving during a download is
                     // dropped, together with its URI.
                     if (getBackgroundImageOffServerThread == null || !getBackgroundImageOffServerThread.IsAlive)
                     {
                         downloadUri = new Uri(uri);
-                        getBackgroundImageOffServerThread = new Thread(threadStat);
+                        getBackgroundImageOffServerThread = new Thread(threadStart);
                         getBackgroundImageOffServerThread.Start();
                     }
                 }
@@ -140,13 +140,13 @@ namespace SyroDor.LineSpeedMeter
 
         private string GetBackgroundFile()
         {
-            string backgroundFile = Path.Combine(DiskStore.GetStorePath(), @"BackgroundImage.png");
+            string backgroundFile = Path.Combine(DiskStore.GetStorePath(), Constants.BackgroundImageFileName);
             return backgroundFile;
         }
 
         private string GetTempBackgroundFile()
         {
-            string tempBackgroundFile = Path.Combine(DiskStore.GetStorePath(), @"BackgroundImageTemp.png");
+            string tempBackgroundFile = Path.Combine(DiskStore.GetStorePath(), Constants.TempBackgroundImageFileName);
             return tempBackgroundFile;
         }
 

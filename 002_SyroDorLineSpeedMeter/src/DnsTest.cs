@@ -77,7 +77,7 @@ namespace SyroDor.LineSpeedMeter
 			}
 		}
 
-		internal void CancelSpeedTest()
+		internal void CancelDnsTest()
 		{
 			testCancelled = true;
 		}

@@ -47,7 +47,7 @@ namespace SyroDor.LineSpeedMeter
                 try
                 {
                     SoapInterfacing soapInterfacing = new SoapInterfacing();
-                    LsmServer.TestingParameters t = soapInterfacing.GetSpeedStatus(
+                    LsmServer.TestingParameters tp = soapInterfacing.GetSpeedStatus(
                         Store.DiskStore.Instance.LineSpeedMeterUserId,
                         Version.GetCurrentVersionForLsmServer(),
                         null,
@@ -62,19 +62,19 @@ namespace SyroDor.LineSpeedMeter
                         true);
                     // A null result leaves the timer unchanged, so a pending retry period keeps
                     // firing.
-                    if (t != null)
+                    if (tp != null)
                     {
                         // Stops the periodic retry started by an earlier failure.
                         timer.Change(Timeout.Infinite, Timeout.Infinite);
                         // The event is raised either way; only the first argument tells the
                         // listener whether confirmation is required.
-                        if (t.generalParameters.requestConnectionProfileConfirmationAfterIPChange)
+                        if (tp.generalParameters.requestConnectionProfileConfirmationAfterIPChange)
                         {
                             ConnectionProfileConfirmationRequiredEventArgs eventArgs = new ConnectionProfileConfirmationRequiredEventArgs(
                                 true,
-                                t.generalParameters.currentConnectionProfileDescription,
-                                t.generalParameters.newConnectionProfileDescription,
-                                t.generalParameters.showUseExistingButtons);
+                                tp.generalParameters.currentConnectionProfileDescription,
+                                tp.generalParameters.newConnectionProfileDescription,
+                                tp.generalParameters.showUseExistingButtons);
 
                             TestingEngine.Instance.OnConnectionProfileConfirmationAfterIPChangeRequired(eventArgs);
                         }
@@ -82,9 +82,9 @@ namespace SyroDor.LineSpeedMeter
                         {
                             ConnectionProfileConfirmationRequiredEventArgs eventArgs = new ConnectionProfileConfirmationRequiredEventArgs(
                                 false,
-                                t.generalParameters.currentConnectionProfileDescription,
-                                t.generalParameters.newConnectionProfileDescription,
-                                t.generalParameters.showUseExistingButtons);
+                                tp.generalParameters.currentConnectionProfileDescription,
+                                tp.generalParameters.newConnectionProfileDescription,
+                                tp.generalParameters.showUseExistingButtons);
 
                             TestingEngine.Instance.OnConnectionProfileConfirmationAfterIPChangeRequired(eventArgs);
                         }

@@ -62,8 +62,8 @@ namespace SyroDor.LineSpeedMeter
 			title = title.Replace("[Application]", WindowTitleRes.Application);
 			// Only Major.Minor goes here, e.g. version 4.0.1110.0 gives "4.0". Build is a separate
 			// token.
-			title = title.Replace("[Version]", assembly.GetName().Version.Major.ToString((System.IFormatProvider)System.Globalization.CultureInfo.CurrentCulture) + "." + assembly.GetName().Version.Minor.ToString((System.IFormatProvider)System.Globalization.CultureInfo.CurrentCulture));
-			title = title.Replace("[Build]", assembly.GetName().Version.Build.ToString((System.IFormatProvider)System.Globalization.CultureInfo.CurrentCulture));
+			title = title.Replace("[Version]", assembly.GetName().Version.Major.ToString(System.Globalization.CultureInfo.CurrentCulture) + "." + assembly.GetName().Version.Minor.ToString(System.Globalization.CultureInfo.CurrentCulture));
+			title = title.Replace("[Build]", assembly.GetName().Version.Build.ToString(System.Globalization.CultureInfo.CurrentCulture));
 
 			return title;
 		}
