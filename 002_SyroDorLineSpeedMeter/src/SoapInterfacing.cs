@@ -134,14 +134,7 @@ namespace SyroDor.LineSpeedMeter
 		internal TestingParameters GetSpeedStatus(string lineSpeedMeterId, LsmServer.Version version, SpeedResult[] downloadResults, SpeedResult[] uploadResults, SpeedResult[] parallelDownloadResults, SpeedResult[] parallelUploadResults, LatencyResult[] latencyResults, LsmServer.ExceptionInfo[] exceptionInfos, string[] interferingProcesses, HostInfo hostInfo, bool scheduledTest, bool raiseProgressEvents)
 		{
 			// Need to md5 the hostinfo
-			System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
-			BinaryFormatter binaryFormatter = new BinaryFormatter();
-			binaryFormatter.Serialize(memoryStream, hostInfo);
-			// Rewound, so the hash is that of the serialized host info
-			memoryStream.Position = 0;
-			MD5CryptoServiceProvider md5Provider = new MD5CryptoServiceProvider();
-			byte[] md5 = md5Provider.ComputeHash(memoryStream);
-			memoryStream.Close();
+			byte[] md5 = HashHostInfo(hostInfo);
 
 			// Perform the call that needs wrapping
 			GetSpeedStatusCall soapCall = new GetSpeedStatusCall(lsmServer.GetSpeedStatus);
@@ -151,17 +144,27 @@ namespace SyroDor.LineSpeedMeter
 		internal bool DetailedAnalysis(string lineSpeedMeterId, LsmServer.Version version, SpeedResult[][] downloadResults, SpeedResult[][] uploadResults, HostInfo hostInfo, bool raiseProgressEvents)
 		{
 			// Need to md5 the hostinfo
-			System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
-			BinaryFormatter binaryFormatter = new BinaryFormatter();
-			binaryFormatter.Serialize(memoryStream, hostInfo);
-			memoryStream.Position = 0;
-			MD5CryptoServiceProvider md5Provider = new MD5CryptoServiceProvider();
-			byte[] md5 = md5Provider.ComputeHash(memoryStream);
-			memoryStream.Close();
+			byte[] md5 = HashHostInfo(hostInfo);
 
 			// Perform the call that needs wrapping
 			DetailedAnalysisCall soapCall = new DetailedAnalysisCall(lsmServer.DetailedAnalysis);
 			return (bool)PerformSoapCall(raiseProgressEvents, soapCall, lineSpeedMeterId, version, downloadResults, uploadResults, hostInfo, md5);
+		}
+
+		/// <summary>
+		/// The MD5 hash of the host info as BinaryFormatter serializes it
+		/// </summary>
+		private static byte[] HashHostInfo(HostInfo hostInfo)
+		{
+			System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
+			BinaryFormatter binaryFormatter = new BinaryFormatter();
+			binaryFormatter.Serialize(memoryStream, hostInfo);
+			// Rewound, so the hash is that of the serialized host info
+			memoryStream.Position = 0;
+			MD5CryptoServiceProvider md5Provider = new MD5CryptoServiceProvider();
+			byte[] md5 = md5Provider.ComputeHash(memoryStream);
+			memoryStream.Close();
+			return md5;
 		}
 
 
